@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class NewPoliceCarRotationHandler : MonoBehaviour {
+    // Use this for initialization
+    void Start () {
+        vp = transform.parent.GetComponent<pursuitCarController>();
+    }
+    pursuitCarController vp;
+
+    void OnTriggerEnter(Collider mCollider)
+    {
+
+        if (mCollider.gameObject.CompareTag("Ground"))
+        {
+            return;
+        }
+        if (mCollider.gameObject.CompareTag("Police"))
+        {
+            // Another police car sets the direction from the two headings, but line 626 always
+            // overrides it.
+            vp.chaseTurnDirectionClockWise = (Mathf.Sign(Vector3.Cross(vp.transform.forward,this.gameObject.transform.forward).y) < 0) ? true : false;
+            vp.hitCounter = 2;
+        }
+        // Turn the way that keeps the obstacle on the far side from the chase target.
+        vp.chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(mCollider.gameObject.transform.position - vp.transform.position, vp.targetPointChase - this.transform.position).y) == 1);
+        vp.STOP_ACCELERATION = true;
+        // Acceleration stays stopped while any non-ground collider remains inside; it resumes on
+        // exit of any one collider, even if others are still inside.
+        vp.stopAccelerationCounter = 0;
+    }
+
+    void OnTriggerStay(Collider mCollider)
+    {
+
+        if (mCollider.gameObject.CompareTag("Ground"))
+        {
+            return;
+        }
+        vp.STOP_ACCELERATION = true;
+        vp.stopAccelerationCounter = 0;
+    }
+
+    void OnTriggerExit(Collider mCollider)
+    {
+
+        if (mCollider.gameObject.CompareTag("Ground"))
+        {
+            return;
+        }
+
+        vp.STOP_ACCELERATION = false;
+    }
+}
