@@ -25,7 +25,10 @@ public enum GameState
     Spdp,
     Dp,
     HotLap,
-    OpponentFinished
+    OpponentFinished,
+    Running,
+    GameOver,
+    GameLoading
 }
 
 public enum GameScreens
@@ -55,7 +58,10 @@ public enum GameScreens
     ScratchLocked,
     MenuStartPanutLocked,
     contentURLocked,
-    DownloadContent
+    DownloadContent,
+    StageSelect,
+    Setting,
+    Store
 }
 
 /// <summary>

@@ -186,3 +186,19 @@ public class GaragePodiumRotator : MonoBehaviour
 	}
 
 }
+
+/// <summary>
+/// Per-wheel contact data for a single query; fields are plain values with no defaults beyond the
+/// language ones.
+/// </summary>
+public class WheelContact
+{
+	public bool	   grounded;
+	public Collider col;
+	public Vector3   point;
+	public Vector3   normal;
+	public Vector3   relativeVelocity;
+	public float   distance;
+	public float   surfaceFriction;
+	public int	   surfaceType;
+}

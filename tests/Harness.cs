@@ -1,0 +1,46 @@
+// Test helper: a fresh engine and game state for each test, as a new launch would have.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Harness
+{
+	static Dictionary<FieldInfo, object> initial;
+
+	/// <summary>
+	/// Puts every static field of the game and the stand-ins back to the value it had before the
+	/// first test, then resets the engine: PlayerPrefs in memory and empty, no objects, time 0.
+	/// </summary>
+	public static void Fresh()
+	{
+		if (initial == null)
+		{
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Assembly assembly in new[] { typeof(UIFaderScript).Assembly, typeof(Engine).Assembly })
+				foreach (Type type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral)
+							initial[f] = Copy(f.GetValue(null));
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in initial)
+		{
+			if (!field.Key.IsInitOnly)
+				field.Key.SetValue(null, Copy(field.Value));
+			else if (field.Value is ICollection && !(field.Value is Array))
+				field.Key.FieldType.GetMethod("Clear", Type.EmptyTypes).Invoke(field.Key.GetValue(null), null);
+		}
+		Engine.Reset();
+	}
+
+	static object Copy(object value)
+	{
+		if (value is Array array)
+			return array.Clone();
+		if (value is ICollection && value.GetType().IsGenericType)
+			return Activator.CreateInstance(value.GetType(), value);
+		return value;
+	}
+}
