@@ -1,0 +1,24 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements; no ad network here): a rewarded video is
+// always ready and every Show ends at once with ShowResult.Finished.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool IsReady(string zone) { return true; }
+
+        public static void Show(string zone, ShowOptions options)
+        {
+            Debug.Log("Unity Ads: showed " + zone + " -> Finished");
+            if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for the vehicle-physics package's CameraControl: after each frame places the camera
+// behind its target at the given distance and height and looks at the target.
+using UnityEngine;
+
+public class CameraControl : MonoBehaviour
+{
+    public Transform target;
+    public float distance = 10f;
+    public float height = 5f;
+
+    void LateUpdate()
+    {
+        if (!target) return;
+        transform.position = target.position - target.forward * distance + Vector3.up * height;
+        transform.LookAt(target);
+    }
+}
