@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -19,7 +20,7 @@ static class Harness
 		if (initial == null)
 		{
 			initial = new Dictionary<FieldInfo, object>();
-			foreach (Assembly assembly in new[] { typeof(UIFaderScript).Assembly, typeof(Engine).Assembly })
+			foreach (Assembly assembly in new[] { typeof(Game).Assembly, typeof(Engine).Assembly, typeof(Player).Assembly })
 				foreach (Type type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsLiteral)
@@ -42,5 +43,42 @@ static class Harness
 		if (value is ICollection && value.GetType().IsGenericType)
 			return Activator.CreateInstance(value.GetType(), value);
 		return value;
+	}
+}
+
+/// <summary>
+/// A launch of the example on fresh state: its commands as a user types them, and what it printed.
+/// </summary>
+class Session
+{
+	readonly StringWriter output = new StringWriter();
+	public readonly Player player;
+
+	public Session(params string[] args)
+	{
+		Harness.Fresh();
+		player = new Player(output);
+		player.Start(args);
+	}
+
+	/// <summary>
+	/// Runs the commands and returns what they printed.
+	/// </summary>
+	public string Do(params string[] commands)
+	{
+		int from = output.GetStringBuilder().Length;
+		foreach (string command in commands)
+			player.Do(command);
+		return output.ToString().Substring(from);
+	}
+
+	public string Show(string path)
+	{
+		return Player.Show(path);
+	}
+
+	public string Output
+	{
+		get { return output.ToString(); }
 	}
 }
