@@ -18,6 +18,11 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value; }
         public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
+        // As in Unity, a destroyed object equals null.
+        public static bool operator ==(Object a, Object b) => (bool)a || (bool)b ? ReferenceEquals(a, b) : true;
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public override bool Equals(object o) => o is Object other ? this == other : o == null && !this;
+        public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => $"{name} ({GetType().FullName})";
 
         public static void Destroy(Object obj) => Engine.DestroyLater(obj, -1);
