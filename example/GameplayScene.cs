@@ -9,6 +9,7 @@ public static class GameplayScene
 {
 	public static void Register(Dictionary<string, Action> layouts)
 	{
+		TutorialScene.Register(layouts);
 	}
 
 	public static void RegisterCars()
