@@ -1,5 +1,5 @@
 // Plays the Unity player's part for the example and the tests: the settings, the first scene, the
-// player loop, and the typed commands (tap, key, hit, drive, wait, show, quit).
+// player loop, and the typed commands (tap, key, hit, drive, type, wait, show, quit).
 using System;
 using System.IO;
 using System.Globalization;
@@ -51,15 +51,18 @@ public class Player
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0)
 			return;
+		string path = string.Join(" ", w, 1, w.Length - 1);   // tap and show: names may hold spaces
 		switch (w[0])
 		{
 		case "tap":
-			Button button = Find(w[1]) ? Find(w[1]).GetComponent<Button>() : null;
+			Button button = Find(path) ? Find(path).GetComponent<Button>() : null;
 			if (!button || !button.gameObject.activeInHierarchy || !button.interactable)
-				output.WriteLine(w[1] + " can't be tapped");
+			{
+				output.WriteLine(path + " can't be tapped");
+				Engine.Step();
+			}
 			else
-				button.onClick.Invoke();
-			Engine.Step();
+				Engine.Step(button.onClick.Invoke);
 			break;
 		case "key":
 			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
@@ -83,8 +86,16 @@ public class Player
 		case "wait":
 			Engine.Run(Number(w[1]));
 			break;
+		case "type":
+			InputField field = Find(w[1]) ? Find(w[1]).GetComponent<InputField>() : null;
+			if (!field || !field.gameObject.activeInHierarchy)
+				output.WriteLine(w[1] + " can't be typed in");
+			else
+				field.text = string.Join(" ", w, 2, w.Length - 2);
+			Engine.Step();
+			break;
 		case "show":
-			output.WriteLine(Show(w[1]));
+			output.WriteLine(Show(path));
 			break;
 		case "quit":
 			quit = true;

@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements; no ad network here): a rewarded video is
-// always ready and every Show ends at once with ShowResult.Finished.
+// always ready (unless a test sets ready false) and every Show ends at once with ShowResult.Finished.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,7 +13,10 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool IsReady(string zone) { return true; }
+        // Driver hook: false makes the network have no ad to show.
+        public static bool ready = true;
+
+        public static bool IsReady(string zone) { return ready; }
 
         public static void Show(string zone, ShowOptions options)
         {

@@ -270,7 +270,8 @@ namespace UnityEngine
         static bool Running(MonoBehaviour mb) => mb.enabledState && mb.started;
 
         // ---- the frame ----
-        public static void Step()
+        // events: the driver's UI events (a tap), handled in the frame as the EventSystem's Update would.
+        public static void Step(Action events = null)
         {
             if (inFrame) throw new InvalidOperationException("Engine.Step called inside a frame");
             inFrame = true;
@@ -296,6 +297,7 @@ namespace UnityEngine
                     finally { inFixed = false; }
                 }
                 RunStarts();
+                events?.Invoke();
                 SendAll("Update", Running);
                 RunInvokes();
                 UpdateAsyncLoads();
