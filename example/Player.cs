@@ -1,5 +1,5 @@
 // Plays the Unity player's part for the example and the tests: the settings, the first scene, the
-// player loop, and the typed commands (tap, key, hit, drive, type, wait, show, quit).
+// player loop, and the typed commands (tap, key, hit, drive, touch, type, wait, show, quit).
 using System;
 using System.IO;
 using System.Globalization;
@@ -62,7 +62,12 @@ public class Player
 				Engine.Step();
 			}
 			else
+			{
+				// The click is handled in the frame's Update, as the EventSystem does; what it
+				// opened starts in the next frame.
 				Engine.Step(button.onClick.Invoke);
+				Engine.Step();
+			}
 			break;
 		case "key":
 			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
@@ -81,6 +86,13 @@ public class Player
 		case "drive":
 			Input.SetAxis("Vertical", Number(w[1]));
 			Input.SetAxis("Horizontal", Number(w[2]));
+			Engine.Step();
+			break;
+		case "touch":   // touch X Y: a finger goes down there and stays; touch: the fingers lift
+			Touch[] touches = Input.touches;
+			for (int i = 0; i < touches.Length; i++)
+				touches[i].phase = TouchPhase.Ended;
+			Input.SetTouches(w.Length > 2 ? new[] { new Touch { position = new Vector2(Number(w[1]), Number(w[2])), phase = TouchPhase.Began } } : touches);
 			Engine.Step();
 			break;
 		case "wait":

@@ -126,6 +126,22 @@ public static class GameVariables
 	public static float gvWheelOffset = 0f;
 
 	/// <summary>
+	/// Garage prices and steps. A health or gear ratio step and a pickup upgrade each cost
+	/// Game.minUpgradeCash, the cheapest upgrade; a locked paint or wheel costs more. Health goes up
+	/// to maxHealthUpgrades steps above the car's starthealth, the gear ratio up to the car's
+	/// maxGearRatio. The pickup counts (Game.upgradeHealthCount, upgradeTimeCount) go up by one to
+	/// their maxima. Wheel i is the texture offset i * wheelOffsetStep of the rims' strip.
+	/// </summary>
+	public static int paintPrice = 2000;
+	public static int wheelPrice = 3000;
+	public static float healthUpgradeStep = 1f;
+	public static int maxHealthUpgrades = 5;
+	public static float gearUpgradeStep = 0.1f;
+	public static int maxUpgradeHealthCount = 5;
+	public static int maxUpgradeTimeCount = 10;
+	public static float wheelOffsetStep = 0.1f;
+
+	/// <summary>
 	/// A released build, so StagesLoader's developer switches stay off.
 	/// </summary>
 	public static bool isReadyForAppStore = true;

@@ -44,7 +44,7 @@ public class GarageCarProperty : MonoBehaviour
             paintLockedID = null;
             if (Game.totalStars >= currentCarObject.starToUnlock && currentCarObject.starToUnlock > 0)
             {
-                Game.SaveCarData(Game.currentCarIndex, Game.unlockedCarString);
+                Game.SaveCarData(carID, Game.unlockedCarString);
                 // The default unlocked string replaces the locked one so parsing below works.
                 car = Game.unlockedCarString;
    

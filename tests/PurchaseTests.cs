@@ -1,0 +1,45 @@
+using System;
+using Reign;
+using Reign.Plugin;
+using UnityEngine;
+using Xunit;
+
+public class PurchaseTests
+{
+	// A store that takes the payment for every purchase and restores the remove-ads item.
+	class PayingStore : IInAppPurchasePlugin
+	{
+		public void Buy(string inAppID, Action<string, string, bool> purchasedCallback) { purchasedCallback(inAppID, "receipt", true); }
+		public void Restore(Action<string, bool> restoreCallback) { restoreCallback(IAPDemo.item9, true); }
+		public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback) { callback(new InAppPurchaseInfo[0], true); }
+		public void AwardInterruptedPurchases(Action<string, bool> callback) { }
+	}
+
+	[Fact]
+	public void AnUnpaidPurchaseGivesNothingAndAPaidOneGivesItsPack()
+	{
+		Harness.Fresh();
+		Engine.Build(() => new GameObject("VelriNorCarSettings").AddComponent<VelriNorCarSettings>());
+		IAPDemo.Create();
+		Game.totalMoney = 500;
+		IAPDemo.buyItem(IAPDemo.item1);
+		Assert.Equal(500, Game.totalMoney);
+		Assert.Equal(-1, PlayerPrefs.GetInt("totalMoney", -1));
+
+		InAppPurchaseManager.MainInAppAPI = new PayingStore();
+		IAPDemo.buyItem(IAPDemo.item1);
+		Assert.Equal(15500, Game.totalMoney);
+		Assert.Equal(15500, PlayerPrefs.GetInt("totalMoney"));
+		// A star pack and a car are kept too.
+		IAPDemo.buyItem(IAPDemo.item10);
+		Assert.Equal(3, PlayerPrefs.GetInt("totalStars"));
+		IAPDemo.buyItem(IAPDemo.item7);
+		Assert.Equal(Game.premiumCarString, Game.LoadCarData(14));
+		Assert.Equal(2, Game.LoadTotalUnlockedCars());
+		// Restoring the remove-ads purchase removes the banner for good.
+		IAPDemo.restoreClicked();
+		Assert.Equal(1, PlayerPrefs.GetInt("adsRemoved"));
+		AdsDemo.visibilityChangeAd(true);
+		Assert.False(AdsDemo.bannerVisible);
+	}
+}
