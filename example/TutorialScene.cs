@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static Layout;
+using Object = UnityEngine.Object;
 
 public static class TutorialScene
 {
@@ -17,7 +18,25 @@ public static class TutorialScene
 		layouts[Name] = Build;
 	}
 
+	/// <summary>
+	/// A mission scene as the others (GameplayScene.Mission), made the level-2 tutorial: three
+	/// trigger blocks named by their step along the road ahead, under GameTutorial; the destination
+	/// has the marker that the checkpoint step blinks.
+	/// </summary>
 	static void Build()
 	{
+		GameplayScene.Mission(3);
+		LevelProperty level = Object.FindObjectOfType<LevelProperty>();
+		level.tutorialLevel = true;
+		Go("Marker", level.destinationTarget.gameObject);
+		GameTutorial tutorial = Go<GameTutorial>("Tutorial");
+		tutorial.TUTORIAL_LEVEL = 2;
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject block = Go(i.ToString(), tutorial.gameObject);
+			block.transform.position = new Vector3(0, 0, 30 * i);
+			block.AddComponent<BoxCollider>().isTrigger = true;
+			block.AddComponent<TutorialProperty>();
+		}
 	}
 }

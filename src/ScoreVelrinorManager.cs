@@ -227,7 +227,7 @@ void IncrementChkpointWorldThree() {
       Game.totalStars ++;
       showStar = true;
       Game.SaveStarsInGame();
-      Game.SavePursuitLapCount();
+      Game.SaveWorld3LapCount();
       starsCollectedInCurrentLevel++;
 
         if (EvaluateCarUnlockIndex() > 0)

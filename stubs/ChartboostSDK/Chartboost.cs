@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost SDK (no ad network here): never has an ad ready, shows nothing and
-// never pays; the reward event only exists to be subscribed.
+// never pays (interstitial requests print a line); the reward event only exists to be subscribed.
 using System;
 using UnityEngine;
 
@@ -19,9 +19,9 @@ namespace ChartboostSDK
 
         public static bool hasInterstitial(CBLocation location) { return false; }
         public static bool hasRewardedVideo(CBLocation location) { return false; }
-        public static void cacheInterstitial(CBLocation location) { }
+        public static void cacheInterstitial(CBLocation location) { Debug.Log("Chartboost: cache interstitial at " + location); }
         public static void cacheRewardedVideo(CBLocation location) { }
-        public static void showInterstitial(CBLocation location) { }
+        public static void showInterstitial(CBLocation location) { Debug.Log("Chartboost: show interstitial at " + location); }
         public static void showRewardedVideo(CBLocation location) { }
     }
 }

@@ -391,8 +391,9 @@ namespace UnityEngine
             loading = true;
             try
             {
-                // In a frame, loads asked for while loading wait for the next frame's end.
-                for (int n = inFrame ? pendingLoads.Count : int.MaxValue; n > 0 && pendingLoads.Count > 0; n--)
+                // In a frame, loads asked for while loading wait for the next frame's end, except the
+                // additive ones that a loading scene's Awake asks for: they join it before any Start.
+                for (int n = inFrame ? pendingLoads.Count : int.MaxValue; pendingLoads.Count > 0 && (n > 0 || pendingLoads[0].mode == LoadSceneMode.Additive); n--)
                 {
                     var (name, mode, op) = pendingLoads[0];
                     pendingLoads.RemoveAt(0);
