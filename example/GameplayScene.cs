@@ -89,7 +89,6 @@ public static class GameplayScene
 		HudScreen hud = Hud(canvas);
 		handler.hudScreen = hud.gameObject;
 		handler.compassTextAndImage = Ui<RectTransform>("Compass", canvas).gameObject;
-		handler.userMessageLabel = Label("UserMessage", canvas);
 		handler.dialogScreen = Dialogue(canvas);
 		handler.pauseScreen = Pause(canvas);
 		handler.quitScreen = Quit(canvas);

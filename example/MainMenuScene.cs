@@ -194,7 +194,7 @@ public static class MainMenuScene
 	/// <summary>
 	/// Five rows "1" to "5", each with its rank, name and score and its rank-change arrows.
 	/// </summary>
-	static LBEntryStub[] Rows(string name, GameObject parent, bool active)
+	internal static LBEntryStub[] Rows(string name, GameObject parent, bool active)
 	{
 		GameObject list = Ui<RectTransform>(name, parent, active).gameObject;
 		LBEntryStub[] rows = new LBEntryStub[5];

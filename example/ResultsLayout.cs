@@ -42,8 +42,8 @@ public static class ResultsLayout
 		GameObject globalTab = Btn("GlobalTab", frame, board.BtnGlobalClicked).gameObject;
 		board.socialBtnIndicator = Ui<RectTransform>("Indicator", socialTab).gameObject;
 		board.globalBtnIndicator = Ui<RectTransform>("Indicator", globalTab).gameObject;
-		board.socialEntries = Entries(Ui<RectTransform>("Social", frame, false).gameObject);
-		board.globalEntries = Entries(Ui<RectTransform>("Global", frame).gameObject);
+		board.socialEntries = MainMenuScene.Rows("Social", frame, false);
+		board.globalEntries = MainMenuScene.Rows("Global", frame, true);
 		Btn("BtnUp", frame, board.UpArrow);
 		Btn("BtnDown", frame, board.DownArrow);
 		Btn("BtnToggle", frame, board.ToggleChasePursuitLeaderboard);
@@ -95,24 +95,6 @@ public static class ResultsLayout
 		stats.newCarUnlockedPopUp = Popup("NewCarUnlocked", parent);
 		Btn("BtnCheckout", stats.newCarUnlockedPopUp.gameObject, stats.BtnCheckoutCar);
 		return stats;
-	}
-
-	/// <summary>
-	/// Five rows of a board under the given list object.
-	/// </summary>
-	static LBEntryStub[] Entries(GameObject list)
-	{
-		LBEntryStub[] entries = new LBEntryStub[5];
-		for (int i = 0; i < entries.Length; i++)
-		{
-			LBEntryStub entry = entries[i] = Ui<LBEntryStub>((i + 1).ToString(), list);
-			entry.playerRank = Label("Rank", entry.gameObject);
-			entry.playerName = Label("Name", entry.gameObject);
-			entry.playerScore = Label("Score", entry.gameObject);
-			entry.upArrowRank = Label("Value", Ui<RectTransform>("Up", entry.gameObject, false).gameObject);
-			entry.downArrowRank = Label("Value", Ui<RectTransform>("Down", entry.gameObject, false).gameObject);
-		}
-		return entries;
 	}
 
 	/// <summary>
