@@ -108,7 +108,7 @@ public static class Layout
 			return Go(name, Go(name + " holder")).AddComponent(type);
 		if (typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
 			return Activator.CreateInstance(type);
-		if (type.IsClass && type.IsSerializable && type.Assembly == typeof(Game).Assembly)
+		if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == typeof(Game).Assembly)
 			return Activator.CreateInstance(type);
 		return null;
 	}
