@@ -11,15 +11,6 @@ public class GarageTests
 {
 	const string G = "Canvas/Garage/";
 
-	// A store that takes the payment for every purchase.
-	class PayingStore : IInAppPurchasePlugin
-	{
-		public void Buy(string inAppID, Action<string, string, bool> purchasedCallback) { purchasedCallback(inAppID, "receipt", true); }
-		public void Restore(Action<string, bool> restoreCallback) { }
-		public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback) { }
-		public void AwardInterruptedPurchases(Action<string, bool> callback) { }
-	}
-
 	/// <summary>
 	/// The example at its main menu with that money and stars, then the garage opened from it.
 	/// </summary>

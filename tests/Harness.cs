@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Reign;
+using Reign.Plugin;
 using UnityEngine;
 
 static class Harness
@@ -81,4 +83,23 @@ class Session
 	{
 		get { return output.ToString(); }
 	}
+}
+
+/// <summary>
+/// A store that takes the payment for every purchase and restores the given item, if any; tests
+/// put it in place of the billing stand-in, which never pays.
+/// </summary>
+class PayingStore : IInAppPurchasePlugin
+{
+	readonly string restored;
+
+	public PayingStore(string restored = null)
+	{
+		this.restored = restored;
+	}
+
+	public void Buy(string inAppID, Action<string, string, bool> purchasedCallback) { purchasedCallback(inAppID, "receipt", true); }
+	public void Restore(Action<string, bool> restoreCallback) { if (restored != null) restoreCallback(restored, true); }
+	public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback) { callback(new InAppPurchaseInfo[0], true); }
+	public void AwardInterruptedPurchases(Action<string, bool> callback) { }
 }

@@ -13,15 +13,6 @@ using Xunit;
 
 public class MainMenuTests : IDisposable
 {
-	// A store that takes the payment for every purchase and restores the first premium car.
-	class PayingStore : IInAppPurchasePlugin
-	{
-		public void Buy(string inAppID, Action<string, string, bool> purchasedCallback) { purchasedCallback(inAppID, "receipt", true); }
-		public void Restore(Action<string, bool> restoreCallback) { restoreCallback(IAPDemo.item7, true); }
-		public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback) { callback(new InAppPurchaseInfo[0], true); }
-		public void AwardInterruptedPurchases(Action<string, bool> callback) { }
-	}
-
 	LeaderboardServer server;
 	string prefs;
 
@@ -133,7 +124,7 @@ public class MainMenuTests : IDisposable
 		Assert.Equal("500", Text("Canvas/Store/Money"));
 		Assert.Equal((500, 1), (PlayerPrefs.GetInt("totalMoney"), PlayerPrefs.GetInt("videoAdsCount")));
 
-		InAppPurchaseManager.MainInAppAPI = new PayingStore();
+		InAppPurchaseManager.MainInAppAPI = new PayingStore(IAPDemo.item7);
 		int[] money = { 15000, 40000, 100000, 300000, 500000 };
 		for (int i = 0; i < 5; i++)
 		{

@@ -6,15 +6,6 @@ using Xunit;
 
 public class PurchaseTests
 {
-	// A store that takes the payment for every purchase and restores the remove-ads item.
-	class PayingStore : IInAppPurchasePlugin
-	{
-		public void Buy(string inAppID, Action<string, string, bool> purchasedCallback) { purchasedCallback(inAppID, "receipt", true); }
-		public void Restore(Action<string, bool> restoreCallback) { restoreCallback(IAPDemo.item9, true); }
-		public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback) { callback(new InAppPurchaseInfo[0], true); }
-		public void AwardInterruptedPurchases(Action<string, bool> callback) { }
-	}
-
 	[Fact]
 	public void AnUnpaidPurchaseGivesNothingAndAPaidOneGivesItsPack()
 	{
@@ -26,7 +17,7 @@ public class PurchaseTests
 		Assert.Equal(500, Game.totalMoney);
 		Assert.Equal(-1, PlayerPrefs.GetInt("totalMoney", -1));
 
-		InAppPurchaseManager.MainInAppAPI = new PayingStore();
+		InAppPurchaseManager.MainInAppAPI = new PayingStore(IAPDemo.item9);
 		IAPDemo.buyItem(IAPDemo.item1);
 		Assert.Equal(15500, Game.totalMoney);
 		Assert.Equal(15500, PlayerPrefs.GetInt("totalMoney"));
