@@ -357,7 +357,8 @@ public class GarageScreenScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Takes the price from the money and saves it; short cash refuses with a message.
+	/// Takes the price from the money and saves it, and shows what the rest still buys; short cash
+	/// refuses with a message.
 	/// </summary>
 	bool Pay(int price)
 	{
@@ -369,6 +370,7 @@ public class GarageScreenScript : MonoBehaviour
 		Game.totalMoney -= price;
 		Game.SaveMoneyInGame();
 		RefreshMoneyText();
+		CheckUpgradesAvailiblity(0);
 		return true;
 	}
 

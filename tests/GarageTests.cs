@@ -107,15 +107,17 @@ public class GarageTests
 	[Fact]
 	public void UpgradesCostCashAndAreOfferedOnlyWhileAffordable()
 	{
-		Session s = Garage(money: 2500, stars: 4);
+		Session s = Garage(money: 4500, stars: 4);
 		Assert.Contains("text=\"4\"", s.Show(G + "Stars"));
 		s.Do("tap " + G + "UpgradeHealth", "tap " + G + "UpgradeGear");
 		Assert.Contains("text=\"11\"", s.Show(G + "Health"));
 		Assert.Contains("text=\"1.1\"", s.Show(G + "Gear"));
-		Assert.Contains("text=\"500\"", s.Show(G + "Money"));
+		Assert.Contains("text=\"2500\"", s.Show(G + "Money"));
 		Assert.Equal(1, PlayerPrefs.GetInt("isCarHealthUpgraded"));
 		Assert.Equal("ur0011111111c00111h11g1.1p0w0", PlayerPrefs.GetString("Starter", ""));
 
+		// A paint that leaves less than an upgrade's price takes them out of reach.
+		s.Do("tap " + G + "Paints/Paint2");
 		Assert.Contains("interactable=False", s.Show(G + "UpgradeHealth"));
 		Assert.Contains("can't be tapped", s.Do("tap " + G + "UpgradeGear"));
 		Assert.Equal(500, Game.totalMoney);
