@@ -106,6 +106,7 @@ public static class GameplayScene
 		Go<GameManager>("GameManager");
 		Go<StagesLoader>("StagesLoader");
 		Go<CarSettingsScript>("CarSettings");
+		Go<TouchControlScript>("TouchControl");
 	}
 
 	static GameTimer.TimerCheckpointData Checkpoints(int count, int time)

@@ -84,7 +84,8 @@ public class Player
 			Engine.Step();
 			break;
 		case "drive":
-			Input.SetAxis("Vertical", Number(w[1]));
+			Input.SetAxis("Accel", Mathf.Max(Number(w[1]), 0));
+			Input.SetAxis("Brake", Mathf.Max(-Number(w[1]), 0));
 			Input.SetAxis("Horizontal", Number(w[2]));
 			Engine.Step();
 			break;

@@ -89,6 +89,15 @@ public class GameplayTests : IDisposable
 		session.Do("tap Canvas/TutorialScreen/Scheme2");
 		Assert.Equal(GameState.Running, Game.gameState);
 		Assert.True(Active("Canvas/Hud/Controls/Control2"));
+
+		// A finger on the right half speeds the car up, one on the left half brakes; lifting lets go.
+		VehicleParent car = Player.Find(Car).GetComponent<VehicleParent>();
+		session.Do("drive 0 0", "wait 0.5", "touch 1000 300", "wait 0.5");
+		Assert.NotEqual("0", Text("Canvas/Hud/Speed"));
+		session.Do("touch", "touch 200 300", "wait 0.1");
+		Assert.Equal((0f, 1f), (car.accelInput, car.brakeInput));
+		session.Do("touch", "wait 0.1");
+		Assert.Equal(0f, car.brakeInput);
 	}
 
 	[Fact]

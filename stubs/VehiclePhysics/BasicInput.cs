@@ -1,6 +1,6 @@
 // Stand-in for the vehicle-physics package's BasicInput: each frame feeds its VehicleParent from the
-// "Vertical" axis (accelerate when positive, brake when negative) and the "Horizontal" axis (steer),
-// read from CrossPlatformInputManager's virtual axes, falling back to Input.GetAxis while those are 0.
+// game's driving axes "Accel", "Brake" and "Horizontal" (steer), read from CrossPlatformInputManager's
+// virtual axes (TouchControlScript's), falling back to Input.GetAxis while those are 0.
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 
@@ -19,9 +19,8 @@ public class BasicInput : MonoBehaviour
     void Update()
     {
         if (!vp) return;
-        float vertical = Axis("Vertical");
-        vp.SetAccel(vertical > 0f ? vertical : 0f);
-        vp.SetBrake(vertical < 0f ? -vertical : 0f);
+        vp.SetAccel(Axis("Accel"));
+        vp.SetBrake(Axis("Brake"));
         vp.SetSteer(Axis("Horizontal"));
     }
 }
