@@ -101,7 +101,7 @@ public class CheckpointTrigger : MonoBehaviour
 	{
 		if(typeInt == 4)
 		{
-			Gizmos.color = new Color(255, 153, 0);
+			Gizmos.color = new Color(1f, 0.6f, 0);
 		}
 		Gizmos.DrawWireCube(transform.position, transform.localScale);
 	}

@@ -364,6 +364,7 @@ public class ChopperAI : MonoBehaviour
 			{
 				cState = ChopperState.LeaveTarget;
 				chaseStartTime = Time.time;
+				coolDownStartTime = Time.time;
 				_copterObj.height = 500;
 				_copterObj.distance = 500;
 			}

@@ -199,9 +199,9 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 		
 		Vector3 localEuler				=	rb.rotation.eulerAngles;
 		
-		// Euler angles are 0 to 360, so any tilt beyond 5 degrees, including slight negative tilt
-		// read as about 355, resets the car upright.
-		if(	localEuler.x > 5 || localEuler.x < -5	||	localEuler.z > 5 || localEuler.z < -5)
+		// Euler angles are 0 to 360, so a slight negative tilt reads above 355; any tilt beyond 5
+		// degrees either way resets the car upright.
+		if(	(localEuler.x > 5 && localEuler.x < 355)	||	(localEuler.z > 5 && localEuler.z < 355))
 		{
 				
 			localEuler.x = 0;
@@ -319,6 +319,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 					{
 						Vector3 angularVelocity	=		rb.angularVelocity;
 						angularVelocity.Set (0,0,0);
+						rb.angularVelocity		=		angularVelocity;
 						
 						startCounter			=		0;
 						
@@ -381,6 +382,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 			
 			Vector3 hitAngularVelocity		=		rb.angularVelocity;
 			hitAngularVelocity.Set (0, rb.angularVelocity.y, 0);
+			rb.angularVelocity				=		hitAngularVelocity;
 			
 		}
 	}

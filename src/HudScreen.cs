@@ -153,8 +153,8 @@ public class HudScreen : MonoBehaviour {
 	{
 		animatedMoneyLabel.gameObject.SetActive (true);
 		// Negative faderState starts a fresh popup and stores its amount. States 0 and 1 add the
-		// new cash to the stored amount. State 1 also restarts the fade. bufferCash is never
-		// raised in those branches, so a third award adds only to the first amount.
+		// new cash to the stored amount, which keeps the running total. State 1 also restarts the
+		// fade.
 		if (animatedMoneyFader.faderState < 0) {
 			animatedMoneyTween.gameObject.SetActive (true);
 			animatedMoneyTween.PlayForward ();
@@ -164,11 +164,13 @@ public class HudScreen : MonoBehaviour {
 		} else if( animatedMoneyFader.faderState == 1) {
 			animatedMoneyFader.StartFading ();
 			mCash = mCash + bufferCash;
+			bufferCash = mCash;
 			animatedMoneyLabel.text = "+ $" + mCash;
 		}
 		else if(animatedMoneyFader.faderState == 0)
 		{
 			mCash = mCash + bufferCash;
+			bufferCash = mCash;
 			animatedMoneyLabel.text = "+ $" + mCash;
 		}
 	}

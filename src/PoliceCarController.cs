@@ -309,6 +309,7 @@ public class PoliceCarController : MonoBehaviour
                         {
                             Vector3 angularV = rb.angularVelocity;
                             angularV.Set(0f, 0f, 0f);
+                            rb.angularVelocity = angularV;
                             startCounter = 0;
                         }
                     }

@@ -72,7 +72,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 0f;
             reducedTorqueFactor = 8;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 0f;
             reducedTorqueFactor = 8;
@@ -87,7 +87,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 1f;
             reducedTorqueFactor = 1.5f;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 1f;
             reducedTorqueFactor = 1.5f;
@@ -101,7 +101,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 0f;
             reducedTorqueFactor = 8;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 0f;
             reducedTorqueFactor = 8;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using System.Collections;
 
 public class StagesLoader : MonoBehaviour {
 	[Header("Dev test variables")]
@@ -21,8 +22,8 @@ public class StagesLoader : MonoBehaviour {
 
 
 
-		// Additive loading keeps this loader's scene alive alongside the stage, so the Start below
-		// runs after the stage objects exist only if the load has completed by then.
+		// Additive loading keeps this loader's scene alive alongside the stage; the load completes
+		// next frame, so the Start below waits a frame for the stage objects.
 		SceneManager.LoadScene(stage, LoadSceneMode.Additive);
 
 		//dev variables
@@ -32,7 +33,8 @@ public class StagesLoader : MonoBehaviour {
 	}
 
 	// Use this for initialization
-	void Start () {
+	IEnumerator Start () {
+		yield return null;
 		// Dev switches apply only in builds not marked ready for the app store; otherwise the
 		// static god-mode flag keeps its previous value.
 		if (!GameVariables.isReadyForAppStore) {

@@ -44,7 +44,7 @@ public class UIPingPongEffect : MonoBehaviour
 		}
 		else
 		{
-			transform.localScale = Vector3.one;
+			transform.localPosition = new Vector3(startX, transform.localPosition.y, transform.localPosition.z);
 			ttt = 0f;
 		}
 	}
