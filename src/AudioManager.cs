@@ -108,7 +108,7 @@ public class AudioManager : MonoBehaviour {
 		missionSuccessful.Play();
 		gameplayMusic.gameObject.SetActive(false);
 		
-		Invoke("PlayMainMenuSTK",gameOverTimeUpSound.clip.length);
+		Invoke("PlayMainMenuSTK",missionSuccessful.clip.length);
 	}
 
 	internal void PlayGameOverTimeUp()
@@ -123,7 +123,7 @@ public class AudioManager : MonoBehaviour {
 	{
 		gameOverCrashSound.Play();
 		gameplayMusic.gameObject.SetActive(false);
-		Invoke("PlayMainMenuSTK",gameOverTimeUpSound.clip.length);
+		Invoke("PlayMainMenuSTK",gameOverCrashSound.clip.length);
 	}
 	void OnLevelWasLoaded(int level)
 	{
@@ -153,7 +153,7 @@ public class AudioManager : MonoBehaviour {
 		missionSuccessful.mute = v;
 		explodeSound.mute = v;
 		dustbinHitSound.mute = v;
-		MuteTrafficSound(false);
+		MuteTrafficSound(v);
 		carHitSound.mute = v;
 		cameraWooshSound.mute = v;
 		starSound.mute = v;
@@ -173,7 +173,7 @@ public class AudioManager : MonoBehaviour {
 
 	internal void MuteGamePlay()
 	{
-		bool v = Game.musicMuted == 1?true:false;
+		bool v = Game.musicMuted == 1?false:true;
 		if(!v)
 		{
 			return;

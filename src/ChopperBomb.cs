@@ -60,18 +60,21 @@ public class ChopperBomb : MonoBehaviour
 				tankerAimPointer.SetActive(false);
 			}
 
-			Vector3 distFromCar = transform.position - HeroCarProperty.instance.position;
-			// Vertical gap counts double, so bombs below or above the car reach fewer bands.
-			distFromCar.y = (transform.position.y - HeroCarProperty.instance.position.y) * 2;
-			float sqrDist = Vector3.SqrMagnitude(distFromCar);
-			for (int i = 0; i < damageDistances.Length; i++)
+			if (HeroCarProperty.instance)
 			{
-				if (sqrDist < damageDistances[i] && isDamageDone[i] == false)
+				Vector3 distFromCar = transform.position - HeroCarProperty.instance.position;
+				// Vertical gap counts double, so bombs below or above the car reach fewer bands.
+				distFromCar.y = (transform.position.y - HeroCarProperty.instance.position.y) * 2;
+				float sqrDist = Vector3.SqrMagnitude(distFromCar);
+				for (int i = 0; i < damageDistances.Length; i++)
 				{
-					isDamageDone[i] = true;
-					if (StagesLoader.godModeStatic == false)
+					if (sqrDist < damageDistances[i] && isDamageDone[i] == false)
 					{
-						DamageReceiver.instance.DamageCar(actualDamage[i]);
+						isDamageDone[i] = true;
+						if (StagesLoader.godModeStatic == false)
+						{
+							DamageReceiver.instance.DamageCar(actualDamage[i]);
+						}
 					}
 				}
 			}
@@ -120,8 +123,8 @@ public class ChopperBomb : MonoBehaviour
 
 	void OnCollisionEnter(Collision mCollision)
 	{
-		// Bombs hitting other missiles pass on without exploding.
-		if (mCollision.gameObject.CompareTag("Missile")) return;
+		// Bombs hitting other missiles pass on without exploding; a bomb explodes once.
+		if (mCollision.gameObject.CompareTag("Missile") || isExploded) return;
 		rb.velocity = Vector3.zero;
 		rb.position = mCollision.contacts[0].point + Vector3.Normalize(mCollision.contacts[0].otherCollider.transform.up) * 1;
 		rb.transform.up = mCollision.contacts[0].normal;

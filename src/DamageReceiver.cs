@@ -150,15 +150,19 @@ public class DamageReceiver : MonoBehaviour {
                 barCanvasGroup.alpha = 1f;
             }
         }
-        // Falling below y = -5 counts as death, but only the first frame plays the explosion,
-        // because carExploded latches.
+        // Falling below y = -5 counts as death, but only the first frame plays the explosion and
+        // schedules game over, because carExploded latches.
         if (vp.transform.position.y < -5f) {
             floatCurrentHealth = 0f;
-            healthBar.value = 0f;
-            if (vp.explosionHeroCar && !carExploded) {
+            if (healthBar) {
+                healthBar.value = 0f;
+            }
+            if (!carExploded) {
                 Game.achThree++;
                 AudioManager.instance.explodeSound.Play ();
-                vp.explosionHeroCar.Play ();
+                if (vp.explosionHeroCar) {
+                    vp.explosionHeroCar.Play ();
+                }
                 carExploded = true;
                 Invoke ("invokeGameOver", 1f);
             }
@@ -316,12 +320,13 @@ public class DamageReceiver : MonoBehaviour {
     /// </summary>
     void invokeGameOver () {
         GameManager.instance.GameOver (true);
-        healthBar.gameObject.SetActive (false);
+        if (healthBar) {
+            healthBar.gameObject.SetActive (false);
+        }
         vp.enabled = false;
         vp.SetBrake (1f);
         vp.SetAccel (0f);
         vp.rb.Sleep ();
-        Game.deathByWater = true;
     }
     #endregion
 

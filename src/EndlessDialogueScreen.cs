@@ -244,6 +244,7 @@ public class EndlessDialogueScreen : MonoBehaviour
         // has an ad, the no-video popup opens instead.
         if (Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
         {
+            Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
             Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo; //Add to event before showing ad
             Chartboost.showRewardedVideo(CBLocation.HomeScreen);
         }

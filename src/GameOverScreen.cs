@@ -165,9 +165,9 @@ public class GameoverScreen : MonoBehaviour {
 
 	public void ButtonRestart()
 	{
-		// On success Start already advanced the mission, so restarting steps back one, wrapping
-		// from mission 0 to mission 13 of the previous stage.
-		if (!GameManager.instance.isGameOver) {
+		// On success Start already advanced the mission unless it was the last one, so restarting
+		// steps back one, wrapping from mission 0 to mission 13 of the previous stage.
+		if (!GameManager.instance.isGameOver && Game.selectedMission != LevelsMissionManager.instance.currentMission) {
 			if ((Game.selectedStage > 0) && (Game.selectedMission == 0)) {
 				Game.selectedMission = 13;
 				Game.selectedStage--;
@@ -254,6 +254,7 @@ public class GameoverScreen : MonoBehaviour {
 		AudioManager.instance.buttonClickSound.Play ();
 		if (Chartboost.hasRewardedVideo (CBLocation.HomeScreen)) {	
 			// Track when video was completed
+			Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
 			Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo;
 			Chartboost.showRewardedVideo (CBLocation.HomeScreen);
 		} else if(VelrinorUnityAds.isReady(VelrinorUnityAds.ZoneRewardString))

@@ -29,6 +29,10 @@ public class GarageFrameProperty : MonoBehaviour
     void OnEnable()
     {
         // The previous selection is remembered so OnDisable can return focus to it.
+        if (!EventSystem.current)
+        {
+            return;
+        }
         lastObjectselected = EventSystem.current.currentSelectedGameObject;
         if (selectedObject)
         {

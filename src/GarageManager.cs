@@ -110,8 +110,11 @@ public class GarageManager : MonoBehaviour
                 wheelRRMtl = car.transform.Find("Wheel_RR").GetComponent<MeshRenderer>().sharedMaterial;
                 wheelRLMtl = car.transform.Find("Wheel_RL").GetComponent<MeshRenderer>().sharedMaterial;
 
-                // Only Wheel_FL gets the offset here; the other wheels change in ChangeCarTyres.
+                // Every wheel shows the saved offset, as ChangeCarTyres sets it.
                 car.transform.Find("Wheel_FL").GetComponent<MeshRenderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
+                wheelFRMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
+                wheelRRMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
+                wheelRLMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
 
                 break;
         }

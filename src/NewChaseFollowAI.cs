@@ -119,9 +119,7 @@ public class NewChaseFollowAI : MonoBehaviour {
                     {
                         case 0:
                             // Aims slightly to one side of the target, one unit ahead, plus one
-                            // second of its velocity; hitPosition picks the side. This
-                            // dereferences targetBody, so the target's root needs a Rigidbody here
-                            // and at line 156.
+                            // second of its velocity; hitPosition picks the side.
                             targetPoint = (targetBody) ? (target.position + (target.right.normalized) * 0.1f) + target.forward.normalized * 1f + targetBody.velocity * 1f : target.position;
                             break;
 
@@ -183,13 +181,14 @@ public class NewChaseFollowAI : MonoBehaviour {
 
                     // Squared-distance threshold grows with target speed: at 20 units/s it is 1000
                     // + 600 = 1600, so about 40 units.
-                    if ((tr.position - targetPoint).sqrMagnitude < ((1000 * (targetBody.velocity.magnitude) / 20 + 600) ) || ((tr.position - target.position).sqrMagnitude < (((1000 * (targetBody.velocity.magnitude)) / 20 + 600))))
+                    float targetBodySpeed = (targetBody) ? targetBody.velocity.magnitude : 0;
+                    if ((tr.position - targetPoint).sqrMagnitude < ((1000 * (targetBodySpeed) / 20 + 600) ) || ((tr.position - target.position).sqrMagnitude < (((1000 * (targetBodySpeed)) / 20 + 600))))
                     {
                         float currentPosition = (tr.position - target.position).sqrMagnitude;
 
                         // A dot product above 0.95 means this car is nearly straight ahead of the
                         // target's nose; it then stops and flags heroCarNearBy.
-                        if (Vector3.Dot(targetBody.transform.forward, (tr.position - target.position).normalized) > 0.95f)
+                        if (Vector3.Dot(target.root.forward, (tr.position - target.position).normalized) > 0.95f)
                         {
                             vp.targetSpeed = 0;
                             vp.heroCarNearBy = true;
@@ -362,7 +361,7 @@ public class NewChaseFollowAI : MonoBehaviour {
         VehicleWaypoint hPoint = nearestPointHPList.Length > 0 ? nearestPointHPList[0] : null;
         for (int j = 0; j < nearestPointHPList.Length; j++)
         {
-            if (!Physics.Linecast(target.position, nearestPointHPList[j].transform.position, viewBlockMask))
+            if (nearestPointHPList[j] && !Physics.Linecast(target.position, nearestPointHPList[j].transform.position, viewBlockMask))
             {
                 hPoint = nearestPointHPList[j];
                 break;
@@ -375,7 +374,7 @@ public class NewChaseFollowAI : MonoBehaviour {
         VehicleWaypoint pPoint = nearestPointPPList.Length > 0 ? nearestPointPPList[0] : null;
         for (int j = 0; j < nearestPointHPList.Length; j++)
         {
-            if (!Physics.Linecast(tr.position, nearestPointPPList[j].transform.position, viewBlockMask))
+            if (nearestPointPPList[j] && !Physics.Linecast(tr.position, nearestPointPPList[j].transform.position, viewBlockMask))
             {
                 pPoint = nearestPointPPList[j];
                 break;

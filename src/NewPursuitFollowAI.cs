@@ -80,10 +80,9 @@ public class NewPursuitFollowAI : MonoBehaviour
             {
                 if (targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length > 0)
                 {
-                    // The int overload of Random.Range excludes its upper bound, so with Length -
-                    // 1 as the bound the last option is never picked. With a single option the
-                    // call is Range(0, 0), which returns 0.
-                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length - 1)];
+                    // The int overload of Random.Range excludes its upper bound, so any option may
+                    // be picked.
+                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length)];
                 }
             }
         }
@@ -387,7 +386,7 @@ public class NewPursuitFollowAI : MonoBehaviour
     {
         noOfPursuitCarDestroyed++;
         int rndInt = Random.Range(0, target.surroundingPoints.Length);
-        if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+        if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
         {
             targetPoint = target.surroundingPoints[rndInt];
         }
@@ -402,7 +401,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     targetPoint = target.surroundingPoints[0];
                 }
 
-                if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+                if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
                 {
                     targetPoint = target.surroundingPoints[rndInt];
                     break;
@@ -415,7 +414,7 @@ public class NewPursuitFollowAI : MonoBehaviour
 
 
         rndInt = Random.Range(0, target.surroundingPoints.Length);
-        if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+        if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
         {
             targetPoint = target.surroundingPoints[rndInt];
         }
@@ -429,7 +428,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     targetPoint = target.surroundingPoints[0];
                 }
 
-                if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+                if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
                 {
                     targetPoint = target.surroundingPoints[rndInt];
                     break;
@@ -446,7 +445,7 @@ public class NewPursuitFollowAI : MonoBehaviour
 
 
         rndInt = Random.Range(0, target.surroundingPoints.Length);
-        if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+        if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
         {
             targetPoint = target.surroundingPoints[rndInt];
         }
@@ -460,7 +459,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     targetPoint = target.surroundingPoints[0];
                 }
 
-                if (target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
+                if (target.surroundingPoints[rndInt] && target.surroundingPoints[rndInt] != endlessTargetPrev1 && target.surroundingPoints[rndInt] != endlessTargetPrev2)
                 {
                     targetPoint = target.surroundingPoints[rndInt];
                     break;

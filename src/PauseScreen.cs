@@ -81,7 +81,7 @@ public class PauseScreen : MonoBehaviour {
 		Game.musicMuted = musicBtnState;
 		if (AudioManager.instance != null) {
 			AudioManager.instance.MuteUnmuteAudio ();
-			// A state of 1 is treated as muted, which also silences the gameplay audio.
+			// A state of 1 turns the sound on, so MuteGamePlay leaves the audio on and the click is heard.
 			if(Game.musicMuted == 1)
 			{
 				AudioManager.instance.MuteGamePlay ();

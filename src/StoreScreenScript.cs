@@ -147,6 +147,7 @@ public class StoreScreenScript : MonoBehaviour
 		if (Chartboost.hasRewardedVideo (CBLocation.HomeScreen)) {
 			// The handler is subscribed just before the video shows and removes itself after
 			// paying out, so each subscription pays once.
+			Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
 			Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo;
 			Chartboost.showRewardedVideo(CBLocation.HomeScreen);
 		}

@@ -36,19 +36,23 @@ public class TouchControlScript : MonoBehaviour {
                     // Logs through the error channel every frame while a half of the screen is
                     // held.
                     Debug.LogError("brake input" + m_Axisbrake.GetValue);
+                } else {
+                    m_Axisbrake.Update(0);
                 }
 
 
                 if (rightRect.Contains(touch.position)){
                     m_Axisacc.Update(Mathf.MoveTowards(m_Axisacc.GetValue, 1, sensitivity));
                     Debug.LogError("Acc input" + m_Axisacc.GetValue);
+                } else {
+                    m_Axisacc.Update(0);
                 }
             }
 
-            if (touch.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
-                // Any ending touch zeroes both axes, even if another finger still holds the other
-                // half.
+                // Any ending or cancelled touch zeroes both axes, even if another finger still
+                // holds the other half.
                 m_Axisbrake.Update(0);
                 m_Axisacc.Update(0);
             }

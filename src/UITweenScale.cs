@@ -61,7 +61,7 @@ public class UITweenScale: MonoBehaviour
 		Vector3 tweenScale = myTransform.localScale;
 		
 		// The scale is applied before stepCount advances, so each fixed step shows the previous
-		// progress and the first step shows the curve at zero.
+		// progress, the first step shows the curve at zero and the last one applies it at one.
 		tweenScale = startVector + deltaVector * curve.Evaluate(stepCount);
 		
 		
@@ -74,6 +74,8 @@ public class UITweenScale: MonoBehaviour
 		if (stepCount >= 1f) 
 		{
 			isForward = false;
+			startRecordTime = false;
+			myTransform.localScale = startVector + deltaVector * curve.Evaluate(stepCount);
 			
 			if (isReversed && onReverseFinish != null) onReverseFinish.Invoke();
 			

@@ -11,7 +11,7 @@ public class VelrinorBoard : MonoBehaviour
     public static string deviceId = string.Empty;
     // LEADERBOARDS
     public static string Gameid = "YOUR_GAME_ID";
-    public static string baseUrl = "http://server11.leaderboard.example/leaderboard";
+    public static string baseUrl = "https://server11.leaderboard.example/leaderboard";
     public static int maxPlayerIndex = -1;
 
     public static bool initializedLeaderboard = false;
@@ -65,7 +65,7 @@ public class VelrinorBoard : MonoBehaviour
         calledInitStart = true;
 
         String osVersion = System.Environment.OSVersion.Version.ToString();
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
 
         WWWForm data = new WWWForm();
         data.AddField("request", postData);
@@ -99,8 +99,8 @@ public class VelrinorBoard : MonoBehaviour
                     if(!sentHighScoreToServer)
                     {
                         currentScore = bestScore;
-                        this.SubmitScore(null, currentScore + 1, 0);
-                        sentHighScoreToServer = true;
+                        this.SubmitScore(null, currentScore, 0);
+                        sentHighScoreToServer = initializedLeaderboard;
                     }
                 }
             } 
@@ -131,7 +131,7 @@ public class VelrinorBoard : MonoBehaviour
     }
 
     IEnumerator startSubmitScore(string myUri) {
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)this.currentScore + "\" } } }}";
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)this.currentScore + "\" } } }}";
 
         WWWForm data = new WWWForm();
         data.AddField("request", postData);
@@ -315,7 +315,7 @@ public class VelrinorBoard : MonoBehaviour
     }
 
     IEnumerator startFetchScore(string myUri) {
-		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
+		string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard+1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
 
         WWWForm data = new WWWForm();
         data.AddField("request", postData);
@@ -417,7 +417,7 @@ public class VelrinorBoard : MonoBehaviour
 
     IEnumerator startFetchNextScore(string myUri)
     {
-        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank + "\"} } }}";
+        string postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank + "\"} } }}";
 
         WWWForm data = new WWWForm();
         data.AddField("request", postData);
@@ -499,10 +499,10 @@ public class VelrinorBoard : MonoBehaviour
         string postData = string.Empty;
         if (EmailId.Contains("@"))
 		{
-			postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(VelrinorBoard.PlayerName) + "\",\"email\":[\"" + JsonEscape(VelrinorBoard.EmailId) + "\"] } } }}";
+			postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(VelrinorBoard.PlayerName) + "\",\"email\":[\"" + JsonEscape(VelrinorBoard.EmailId) + "\"] } } }}";
 		}
 		else {
-			postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(VelrinorBoard.PlayerName) + "\" } } }}";
+			postData = "{\"timestamp\": \"" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(VelrinorBoard.PlayerName) + "\" } } }}";
 		}
 
         WWWForm data = new WWWForm();

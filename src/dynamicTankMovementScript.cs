@@ -120,9 +120,9 @@ public class dynamicTankMovementScript : MonoBehaviour {
         Vector3 vec = rb.rotation.eulerAngles;
 
 
-        // Pitch or roll beyond 5 degrees is flattened to keep the body upright. eulerAngles are
-        // 0..360, so any tilt other than a small positive one triggers this.
-        if (vec.x > 5 || vec.x < -5 || vec.z > 5 || vec.z < -5) {
+        // Pitch or roll beyond 5 degrees either way is flattened to keep the body upright.
+        // eulerAngles are 0..360, so a small negative tilt reads above 355.
+        if ((vec.x > 5 && vec.x < 355) || (vec.z > 5 && vec.z < 355)) {
             vec.x = 0;
             vec.z = 0;
 
@@ -178,7 +178,7 @@ public class dynamicTankMovementScript : MonoBehaviour {
 
         if (hitCounter <= 0) {
 
-            if (currentSpeed != (STOP_ACCELERATION ? targetSpeed / 3.0f : targetSpeed)) {
+            if (prevSpeed != (STOP_ACCELERATION ? targetSpeed / 3.0f : targetSpeed)) {
                 // Upward velocity is dropped so the tank cannot launch; falling is kept.
                 rb.velocity = new Vector3(forwardDirection.x * currentSpeed, rb.velocity.y > 0 ? 0 : rb.velocity.y, forwardDirection.z * currentSpeed);
             }
@@ -204,6 +204,7 @@ public class dynamicTankMovementScript : MonoBehaviour {
 
                         Vector3 kap = rb.angularVelocity;
                         kap.Set(0, 0, 0);
+                        rb.angularVelocity = kap;
 
                         startCounter = 0;
                     }
@@ -242,7 +243,7 @@ public class dynamicTankMovementScript : MonoBehaviour {
                 rb.velocity = new Vector3(forwardDirection.x * currentSpeed, rb.velocity.y > 0 ? 0 : rb.velocity.y, forwardDirection.z * currentSpeed);
             }
 
-            rb.angularVelocity.Set(0, rb.angularVelocity.y, 0);
+            rb.angularVelocity = new Vector3(0, rb.angularVelocity.y, 0);
         }
     }
 

@@ -25,7 +25,7 @@ public class dynamicTankScript : MonoBehaviour {
 		
 		// Skips animation when the hero is more than 100 units away on the horizontal plane
 		// (squared distance over 10000).
-		Vector3 cameraPos = HeroCarProperty.instance.position - rb.position;
+		Vector3 cameraPos = HeroCarProperty.instance.position - transform.position;
 		cameraPos.y = 0;
 		float dist = Vector3.SqrMagnitude( cameraPos );
 		

@@ -134,8 +134,8 @@ public class pursuitCarController : MonoBehaviour {
         if( target )
         {
         	Vector3 cameraPos = target.position - transform.position;
-			// velFactor holds the squared distance to the target here and is only turned into a
-			// multiplier for non-pursuit cars.
+			// velFactor holds the squared distance to the target here and is turned into a
+			// multiplier below: a catch-up factor for non-pursuit cars, 1 for pursuit cars.
 			velFactor = cameraPos.sqrMagnitude;
         }
         
@@ -147,6 +147,8 @@ public class pursuitCarController : MonoBehaviour {
         	else
         		velFactor = 1.0f;
         }
+        else
+        	velFactor = 1.0f;
         
        	if( currentSpeed != targetSpeed)
        	{

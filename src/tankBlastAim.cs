@@ -154,13 +154,13 @@ public class tankBlastAim : MonoBehaviour
 			// was blocked.
 			if( coolOfCounter-- == 0 )
 			{
-				var heading = tankCap.transform.position - travelerPos;
+				var heading = travelerPos - tankCap.transform.position;
 				var distance = heading.magnitude;
 				var direction1 = heading / distance; 
 				Ray ray = new Ray( tankCap.transform.position, direction1 );
 				
-				// The ray is cast from the turret away from the target, using the mask, and any
-				// hit prevents the shot.
+				// The ray is cast from the turret toward the target, using the mask, and any hit
+				// prevents the shot.
 				if (!Physics.Raycast( ray, out rayHit, distance, mask ) )
 				{
 					GameObject temp = Instantiate( bombPrefab,tankCap.transform.position, Quaternion.LookRotation( dir )) as GameObject;

@@ -96,6 +96,9 @@ public class GameplayTests : IDisposable
 		Assert.NotEqual("0", Text("Canvas/Hud/Speed"));
 		session.Do("touch", "touch 200 300", "wait 0.1");
 		Assert.Equal((0f, 1f), (car.accelInput, car.brakeInput));
+		// A finger that moves on to the right half lets the brake go.
+		session.Do("touch 1000 300", "wait 0.1");
+		Assert.Equal((1f, 0f), (car.accelInput, car.brakeInput));
 		session.Do("touch", "wait 0.1");
 		Assert.Equal(0f, car.brakeInput);
 	}
@@ -149,6 +152,9 @@ public class GameplayTests : IDisposable
 		session.Do("wait 0.5");
 		Assert.True(Distance("Police1", Car) < police - 5);
 		Assert.True(Distance("Traffic1", "Waypoints/WP01") < traffic - 5);
+		// The tank drives its route at its aim speed.
+		dynamicTankMovementScript tank = Player.Find("Tank").GetComponent<dynamicTankMovementScript>();
+		Assert.Equal(tank.targetSpeed, tank.GetComponent<Rigidbody>().velocity.magnitude, 3);
 
 		// Near misses in a row pay a growing combo: 50, 50, then 100.
 		session.Do("hit " + Car + "/NearMiss Traffic1");
@@ -166,6 +172,9 @@ public class GameplayTests : IDisposable
 		// The crash is within the police hit's grace time: only the blast damages, by distance.
 		session.Do("hit Bomb(Clone) " + Car);
 		Assert.False(Active("Bomb(Clone)/Mesh"));
+		Assert.Equal(3f, DamageReceiver.instance.floatCurrentHealth);
+		// A bomb explodes once: touching it again does no more damage.
+		session.Do("hit Bomb(Clone) " + Car);
 		Assert.Equal(3f, DamageReceiver.instance.floatCurrentHealth);
 
 		// Pickups: health (1 point) and time (2 s); each goes with its minimap blip.
@@ -256,6 +265,10 @@ public class GameplayTests : IDisposable
 		int music = Game.musicMuted;
 		session.Do("tap Canvas/Pause/Music");
 		Assert.Equal(-music, PlayerPrefs.GetInt("musicMuted"));
+		Assert.True(AudioManager.instance.gameplayMusic.mute && AudioManager.instance.trafficSound.All(t => t.mute));
+		// Switched back on, the music is heard again.
+		session.Do("tap Canvas/Pause/Music");
+		Assert.False(AudioManager.instance.gameplayMusic.mute);
 		session.Do("tap Canvas/Pause/Restart");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(GameState.Ready, Game.gameState);

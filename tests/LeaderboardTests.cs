@@ -77,7 +77,7 @@ public class LeaderboardTests
 		Assert.True(VelrinorBoard.initializedLeaderboard);
 		Assert.Equal("Player1", VelrinorBoard.PlayerName);
 		LeaderboardScreen screen = OpenScreen();
-		Assert.Equal("1 Me 1", Row(screen, 0));
+		Assert.Equal("1 Me 0", Row(screen, 0));
 		board.SubmitScore(screen, 900, 0);
 		Engine.Step();
 		Assert.Equal("1 Me 900", Row(screen, 0));
@@ -92,7 +92,7 @@ public class LeaderboardTests
 		Assert.Equal(0, Game.achGlobalRankOneAchieved);
 		screen = OpenScreen();
 		Assert.Equal("1 Ace 900", Row(screen, 0));
-		Assert.Equal("2 Me 1", Row(screen, 1));
+		Assert.Equal("2 Me 0", Row(screen, 1));
 		Assert.Equal("2/2", screen.rankText.text);
 		board.SubmitScore(screen, 1000, 0);
 		Engine.Step();

@@ -268,7 +268,7 @@ public class MainMenuTests : IDisposable
 
 		s.Do("tap Canvas/Leaderboard/Down", "wait 0.1");
 		Assert.Equal("5 Player4 400", Row(rows + "1"));
-		Assert.Equal("8 Me 1", Row(rows + "4"));
+		Assert.Equal("8 Me 0", Row(rows + "4"));
 		s.Do("tap Canvas/Leaderboard/Up", "wait 0.1");
 		Assert.Equal("1 Player8 800", Row(rows + "1"));
 
