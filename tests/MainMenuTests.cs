@@ -1,4 +1,4 @@
-// The main menu's jobs (M1, M6 to M10) through the example's layouts and commands.
+// The main menu's screens through the example's layouts and commands.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,7 +74,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M1StartLoadsTheSavedGameOnceSignsInAndShowsTheMenuOrTheGarage()
+	public void StartLoadsTheSavedGameOnceSignsInAndShowsTheMenuOrTheGarage()
 	{
 		Session s = Launch(true, ("totalMoney", 700));
 		Assert.StartsWith("loading progress: 0", s.Output);
@@ -104,7 +104,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M6StorePagesSellsThroughBillingPaysForAVideoAndGoesBack()
+	public void StorePagesSellsThroughBillingPaysForAVideoAndGoesBack()
 	{
 		Session s = Launch(false);
 		s.Do("tap Canvas/MainMenu/Store");
@@ -166,7 +166,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M7StageSelectionRefusesAMissionShortOfStarsAndLoadsGameplayForAnOpenOne()
+	public void StageSelectionRefusesAMissionShortOfStarsAndLoadsGameplayForAnOpenOne()
 	{
 		Session s = Launch(false);
 		s.Do("tap Canvas/MainMenu/Play");
@@ -222,7 +222,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M8AchievementsListTheirStateAndAClaimPaysOnceAndIsSaved()
+	public void AchievementsListTheirStateAndAClaimPaysOnceAndIsSaved()
 	{
 		Session s = Launch(false, ("achievementsCompleted1", 1), ("achievementsCompleted2", 2), ("totalMoney", 100));
 		s.Do("tap Canvas/MainMenu/Achievements");
@@ -251,7 +251,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M9LeaderboardLoadsPagesTogglesEditsTheNameAndFillsTheSocialRows()
+	public void LeaderboardLoadsPagesTogglesEditsTheNameAndFillsTheSocialRows()
 	{
 		Session s = Launch(true);
 		for (int i = 2; i <= 8; i++)
@@ -289,7 +289,7 @@ public class MainMenuTests : IDisposable
 	}
 
 	[Fact]
-	public void M10RateSharesAndQuits()
+	public void RateSharesAndQuits()
 	{
 		Session s = Launch(false);
 		s.Do("tap Canvas/MainMenu/Rate", "tap Canvas/Rate/Later");
