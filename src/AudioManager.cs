@@ -141,7 +141,7 @@ public class AudioManager : MonoBehaviour {
 
 	internal void MuteUnmuteAudio ()
 	{
-		bool v = Game.musicMuted == 1?false:true;
+		bool v = Game.musicOn == 1?false:true;
 
 		buttonClickSound.mute = v;
 		gameOverCrashSound.mute = v;
@@ -163,7 +163,7 @@ public class AudioManager : MonoBehaviour {
 
 	internal void MuteGamePlayWhenAudioIsStopped()
 	{
-		bool v = Game.musicMuted == 1?false:true;
+		bool v = Game.musicOn == 1?false:true;
 		AudioSource[] sources = FindObjectsOfType<AudioSource> () as AudioSource[];
 		for(int i = 0;i<sources.Length;i++)
 		{
@@ -173,7 +173,7 @@ public class AudioManager : MonoBehaviour {
 
 	internal void MuteGamePlay()
 	{
-		bool v = Game.musicMuted == 1?false:true;
+		bool v = Game.musicOn == 1?false:true;
 		if(!v)
 		{
 			return;
@@ -187,7 +187,7 @@ public class AudioManager : MonoBehaviour {
 
 	internal void UnmuteMuteGamePlay()
 	{
-		bool v = Game.musicMuted == 1?true:false;
+		bool v = Game.musicOn == 1?true:false;
 		if(!v)
 		{
 			return;

@@ -171,7 +171,7 @@ public class ChopperBomb : MonoBehaviour
 
 		}
 
-		if (bombSource && Game.musicMuted != -1 && bombSource.enabled)
+		if (bombSource && Game.musicOn != -1 && bombSource.enabled)
 		{
 			bombSource.Play();
 		}

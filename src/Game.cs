@@ -141,7 +141,7 @@ public class Game
 
     public static int adsRemoved = 0;
 
-    public static int musicMuted = 1;
+    public static int musicOn = 1;
     public static int useAccelerometer = 1;
     /// <summary>
     /// The default is -1, and ResetSettings restores -1.
@@ -203,7 +203,7 @@ public class Game
         achThree = 0;
         achFour = 0;
         achFive = 0;
-        musicMuted = 1;
+        musicOn = 1;
         useAccelerometer = 1;
         isControlInverted = -1;
         adsRemoved = 0;
@@ -247,7 +247,7 @@ public class Game
         PlayerPrefs.SetInt("currentUnlockedMission", currentUnlockedMission);
         PlayerPrefs.SetInt("totalStars", totalStars);
 
-        PlayerPrefs.SetInt("musicMuted", musicMuted);
+        PlayerPrefs.SetInt("musicMuted", musicOn);
         PlayerPrefs.SetInt("useAccelerometer", useAccelerometer);
         PlayerPrefs.SetInt("isControlInverted", isControlInverted);
         PlayerPrefs.SetInt("gamesPlayed", gamesPlayed);
@@ -314,7 +314,7 @@ public class Game
         currentUnlockedMission = PlayerPrefs.GetInt("currentUnlockedMission", currentUnlockedMission);
         totalStars = PlayerPrefs.GetInt("totalStars", totalStars);
 
-        musicMuted = PlayerPrefs.GetInt("musicMuted", musicMuted);
+        musicOn = PlayerPrefs.GetInt("musicMuted", musicOn);
         useAccelerometer = PlayerPrefs.GetInt("useAccelerometer", useAccelerometer);
         isControlInverted = PlayerPrefs.GetInt("isControlInverted", isControlInverted);
         gamesPlayed = PlayerPrefs.GetInt("gamesPlayed", gamesPlayed);
@@ -446,7 +446,7 @@ public class Game
 
     internal static void SaveMusicStatus()
     {
-        PlayerPrefs.SetInt("musicMuted", musicMuted);
+        PlayerPrefs.SetInt("musicMuted", musicOn);
     }
 
     internal static void UnlockPursuitMission(int mUnlockStatus = 1)

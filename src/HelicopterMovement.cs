@@ -50,7 +50,7 @@ public class HelicopterMovement : MonoBehaviour
 			thisTransform.position = target.TransformPoint(0, 40, 550);
 		}
 
-		if (chopperAudiosource && Game.musicMuted == 1)
+		if (chopperAudiosource && Game.musicOn == 1)
 		{
 			chopperAudiosource.Play();
 		}

@@ -22,7 +22,7 @@ public class LightBlink : MonoBehaviour
 	{
 		if(sirenSound)
 		{
-			bool bl = Game.musicMuted == 1 ? false : true;
+			bool bl = Game.musicOn == 1 ? false : true;
 			if(!bl)
 			{
 				sirenSound.Play ();

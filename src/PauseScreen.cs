@@ -61,9 +61,9 @@ public class PauseScreen : MonoBehaviour {
 		timeValue.text = GameTimer.instance.timerText.text;
 		moneyValue.text = HudScreen.instance.moneyLabel.text;
 		healthSliderValue.value = DamageReceiver.instance.healthBar.value;
-		musicBtnState = Game.musicMuted;
+		musicBtnState = Game.musicOn;
 		// musicBtnState is 1 or -1 and slides the knob to x = +20 or -20. It is seeded from
-		// Game.musicMuted, so that setting must stay ±1.
+		// Game.musicOn, so that setting must stay ±1.
 		musicBtn.anchoredPosition = new Vector2(20 * musicBtnState, 0); 
 		if (selectButton != null) {
 			EventSystem.current.SetSelectedGameObject (selectButton);
@@ -78,11 +78,11 @@ public class PauseScreen : MonoBehaviour {
 	{
 		musicBtnState *= -1;
 		musicBtn.anchoredPosition = new Vector2((20 * musicBtnState), 0); 
-		Game.musicMuted = musicBtnState;
+		Game.musicOn = musicBtnState;
 		if (AudioManager.instance != null) {
 			AudioManager.instance.MuteUnmuteAudio ();
 			// A state of 1 turns the sound on, so MuteGamePlay leaves the audio on and the click is heard.
-			if(Game.musicMuted == 1)
+			if(Game.musicOn == 1)
 			{
 				AudioManager.instance.MuteGamePlay ();
 				AudioManager.instance.buttonClickSound.Play ();

@@ -183,7 +183,7 @@ public class tankBlastAim : MonoBehaviour
 
 					    cb.tankerAimPointerTransform = AimPointer.transform;
 						    
-					    if (tankShootSource && Game.musicMuted == 1 )
+					    if (tankShootSource && Game.musicOn == 1 )
 					    {
 					        tankShootSource.Play();
 					    }

@@ -1,4 +1,4 @@
-// The gameplay jobs G1 to G5 through the example's layouts and commands, and the rules they rest
+// Gameplay through the example's layouts and commands, and the rules it rests
 // on: the checkpoint money and stars, the timer's refills and time-up, the car's damage and death.
 using System;
 using System.IO;
@@ -60,7 +60,7 @@ public class GameplayTests : IDisposable
 	const string Car = "Car01(Clone)", Timer = "Canvas/Hud/HudRivet/Timer Stub/Time", Money = "Canvas/Hud/HudRivet/Money Stub/Money";
 
 	[Fact]
-	public void G1_TheChosenCarStartsTheRunOnceItHasDrivenOutOfTheFlyIn()
+	public void TheChosenCarStartsTheRunOnceItHasDrivenOutOfTheFlyIn()
 	{
 		// The saved car is the Muscle (index 4): one checkpoint of head start.
 		Session session = Play(1, 1, ("currentCarIndex", 4));
@@ -104,7 +104,7 @@ public class GameplayTests : IDisposable
 	}
 
 	[Fact]
-	public void G2_ACheckpointPaysRefillsTheTimerRaisesTheRecordAndMovesOn()
+	public void ACheckpointPaysRefillsTheTimerRaisesTheRecordAndMovesOn()
 	{
 		Session session = Play(1, 1);
 		Drive(session);
@@ -144,7 +144,7 @@ public class GameplayTests : IDisposable
 	}
 
 	[Fact]
-	public void G3_PoliceChaseTrafficDrivesEnemiesBombAndPickupsHelp()
+	public void PoliceChaseTrafficDrivesEnemiesBombAndPickupsHelp()
 	{
 		Session session = Play(1, 1);
 		Drive(session);
@@ -189,7 +189,7 @@ public class GameplayTests : IDisposable
 	}
 
 	[Fact]
-	public void G4_CrashesWaterAndTimeUpEndTheRun()
+	public void CrashesWaterAndTimeUpEndTheRun()
 	{
 		// A police crash costs at least 5 of the 10 health, then none for 5 s; below 0 the car
 		// blows up and a second later the run is over.
@@ -230,7 +230,7 @@ public class GameplayTests : IDisposable
 	}
 
 	[Fact]
-	public void G5_PauseFreezesTheRunAndResumesAfterACountdown()
+	public void PauseFreezesTheRunAndResumesAfterACountdown()
 	{
 		Session session = Play(1, 1);
 		Drive(session);
@@ -262,7 +262,7 @@ public class GameplayTests : IDisposable
 		// The pause button; the music switch is saved; restart starts the level again.
 		session.Do("tap Canvas/Hud/HudRivet/Btn - Pause");
 		Assert.Equal(0f, Time.timeScale);
-		int music = Game.musicMuted;
+		int music = Game.musicOn;
 		session.Do("tap Canvas/Pause/Music");
 		Assert.Equal(-music, PlayerPrefs.GetInt("musicMuted"));
 		Assert.True(AudioManager.instance.gameplayMusic.mute && AudioManager.instance.trafficSound.All(t => t.mute));
