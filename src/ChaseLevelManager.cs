@@ -28,9 +28,9 @@ public class ChaseLevelManager : MonoBehaviour
 		{
 			copCarsPrivate[i] = copCars[i].transform.GetComponent<PoliceCarController>();
 			policeLights[i] = copCars[i].gameObject.GetComponent<LightBlink>();
-			GameObject g = GameObject.Instantiate(mTempBlip, Vector3.zero, Quaternion.identity) as GameObject;
-			g.transform.SetParent(MiniMapScript.instance.transform, false);
-			blips[i] = g.GetComponent<Blip>();
+			GameObject blipObject = GameObject.Instantiate(mTempBlip, Vector3.zero, Quaternion.identity) as GameObject;
+			blipObject.transform.SetParent(MiniMapScript.instance.transform, false);
+			blips[i] = blipObject.GetComponent<Blip>();
 		}
 		mTempBlip.SetActive(false);
 		for(int i=0; i<copCars.Length; i++)
@@ -60,8 +60,7 @@ public class ChaseLevelManager : MonoBehaviour
 				copCarsPrivate[i].playOnStart = true;
 				blips[i].gameObject.SetActive(true);
 				policeLights[i].StartBlinking();
-				if(i == 0){}
-				else HudScreen.instance.copsAddedText.Play();
+				if(i != 0) HudScreen.instance.copsAddedText.Play();
 				if(HudScreen.instance) HudScreen.instance.copCountLabel.text = (i+1).ToString();
 				break;
 			}

@@ -30,13 +30,13 @@ public class DamageReceiverPolice : MonoBehaviour {
             return;
         }
         if (mCollision.gameObject.CompareTag ("Player")) {
-            Rigidbody copCar = mCollision.gameObject.GetComponent<Rigidbody> (); 
-            if (copCar) {
+            Rigidbody playerBody = mCollision.gameObject.GetComponent<Rigidbody> (); 
+            if (playerBody) {
                 Vector3 hitPlane = mCollision.contacts[0].normal;
                 hitPlane.y = 0;
                 // The impulse grows with impact speed: 20 m/s of relative speed gives a magnitude
                 // of 2.
-                copCar.AddForce (hitPlane * mCollision.relativeVelocity.magnitude / 10f, ForceMode.Impulse);
+                playerBody.AddForce (hitPlane * mCollision.relativeVelocity.magnitude / 10f, ForceMode.Impulse);
             }
         }
     }

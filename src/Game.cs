@@ -301,10 +301,10 @@ public class Game
             int val = PlayerPrefs.GetInt("achievementsCompleted" + i, 0);
             // A stored value of 0 means not completed, 1 means completed, and 2 means completed
             // and claimed. Any non-zero value counts as completed.
-            ScoresDemo.achievementsCompleted[i] = (val == 0 ? false : true);
+            ScoresDemo.achievementsCompleted[i] = val != 0;
             // Only a stored 2 marks the achievement as claimed, so a claimed achievement also
             // loads as completed.
-            ScoresDemo.achievementsClaimed[i] = (val == 2 ? true : false);
+            ScoresDemo.achievementsClaimed[i] = val == 2;
         }
 
         currentCarIndex = PlayerPrefs.GetInt("currentCarIndex", currentCarIndex);
@@ -358,8 +358,8 @@ public class Game
         // The two monster flags are derived from the stored data of cars 7 and 16 rather than
         // stored in their own keys. This means SaveCarData for those cars has to run before a load
         // if the flags should reflect it.
-        isMonster1Unlocked = LoadCarData(7)[0] == 'u' ? true : false;
-        isMonster2Unlocked = LoadCarData(16)[0] == 'u' ? true : false;
+        isMonster1Unlocked = LoadCarData(7)[0] == 'u';
+        isMonster2Unlocked = LoadCarData(16)[0] == 'u';
         car2DeathCount = PlayerPrefs.GetInt("car2DeathCount", car2DeathCount);
         isCarHealthUpgraded = PlayerPrefs.GetInt("isCarHealthUpgraded", isCarHealthUpgraded);
 
@@ -368,20 +368,20 @@ public class Game
     public static void SaveCarData(int carID, string carData)
     {
 
-        VelriNorCarSettings.VelriNorCarSetting _tempGACS = GetCurrentCarObject(carID);
+        VelriNorCarSettings.VelriNorCarSetting carSettings = GetCurrentCarObject(carID);
         // Saves under the car's name, so two cars with the same carName would share one entry.
-        PlayerPrefs.SetString(_tempGACS.carName, carData);
+        PlayerPrefs.SetString(carSettings.carName, carData);
 
     }
 
     public static string LoadCarData(int carID)
     {
 
-        VelriNorCarSettings.VelriNorCarSetting _tempGACS = GetCurrentCarObject(carID);
+        VelriNorCarSettings.VelriNorCarSetting carSettings = GetCurrentCarObject(carID);
         // The key is the car's name, not its ID. When nothing is stored, car 0 gets
         // unlockedCarString and every other car gets lockedCarString. Callers test the first
         // character against 'u' to decide whether the car is unlocked.
-        return PlayerPrefs.GetString(_tempGACS.carName, carID == 0 ? unlockedCarString : lockedCarString);
+        return PlayerPrefs.GetString(carSettings.carName, carID == 0 ? unlockedCarString : lockedCarString);
 
     }
 

@@ -81,15 +81,14 @@ public class GameoverScreen : MonoBehaviour {
 		restartButton.enabled = true;
 		nextButton.enabled = true;
 		Game.SaveStarValue (Game.selectedStage, Game.selectedMission, levelRating);
-		int mloop;
 		// Leftover health becomes bonus cash: a slider value of 0.45 adds 450 to the vault.
-		mloop = (int)(healthValue.value * 1000f);
+		int healthBonus = (int)(healthValue.value * 1000f);
 		if (LevelProperty.instance.tutorialLevel) {
-			mloop = 0;
+			healthBonus = 0;
 			mainMenuButton.gameObject.SetActive (false);
 			restartButton.gameObject.SetActive (false);
 		}
-		Game.AddMoneyToVault (cashEarned + mloop);
+		Game.AddMoneyToVault (cashEarned + healthBonus);
 		// Missions run 0..13 within a stage. After mission 13 of stage 0 or 1 the stage advances
 		// and the mission is set to -1 so the increment below lands on 0. In stage 2, mission 13
 		// stays at 13.
@@ -119,8 +118,8 @@ public class GameoverScreen : MonoBehaviour {
 			}
 		}
 		if (LevelProperty.instance.tutorialLevel) {
-			GameTutorial source = FindObjectOfType (typeof(GameTutorial)) as GameTutorial;
-			if (source.TUTORIAL_LEVEL == 3) {
+			GameTutorial tutorial = FindObjectOfType (typeof(GameTutorial)) as GameTutorial;
+			if (tutorial.TUTORIAL_LEVEL == 3) {
 				VelriNorCarSettings.VelriNorCarSetting currentCarObject = Game.GetCurrentCarObject (Game.currentCarIndex);
 				// A car whose health or gear ratio differs from its starting values, or a car
 				// index of 12 or more, counts as a garage visit, so the garage tutorial is
@@ -220,7 +219,7 @@ public class GameoverScreen : MonoBehaviour {
 		yield return new WaitForSeconds (2);
 	
 			AudioManager.instance.cashAdditionSound.Play ();
-		float actualValue = (float)steps;
+		float actualValue = steps;
 		float mCash = cashEarned;
 			for (int i = 0; i < steps; i++) {
 				actualValue = actualValue - 1;

@@ -83,8 +83,8 @@ public class GarageCarProperty : MonoBehaviour
         // once in r, c, h, g, p, w order and values may not contain those letters.
         int lockedValueStartIndex = car.IndexOf("r");
         int paintLockedValueStartIndex = car.IndexOf("c");
-        int healthDataLcalIndex = car.IndexOf("h");
-        int gearDataLcalIndex = car.IndexOf("g");
+        int healthDataIndex = car.IndexOf("h");
+        int gearDataIndex = car.IndexOf("g");
         int paintDataIndex = car.IndexOf("p");
         int wheelDataIndex = car.IndexOf("w");
 
@@ -103,7 +103,7 @@ public class GarageCarProperty : MonoBehaviour
             wheelsLockedID[i] = int.Parse((car[i + lockedValueStartIndex + 1]).ToString());
         }
 
-        int paintRecordLength = healthDataLcalIndex - paintLockedValueStartIndex - 1;
+        int paintRecordLength = healthDataIndex - paintLockedValueStartIndex - 1;
         paintLockedID = new int[paintRecordLength];
 
         for (i = 0; i < paintRecordLength; i++)
@@ -111,21 +111,21 @@ public class GarageCarProperty : MonoBehaviour
             paintLockedID[i] = int.Parse((car[i + paintLockedValueStartIndex + 1]).ToString());
         }
 
-        int healthValueStringLength = gearDataLcalIndex - healthDataLcalIndex - 1;
+        int healthValueStringLength = gearDataIndex - healthDataIndex - 1;
         string healthValueString = null;
         for (i = 0; i < healthValueStringLength; i++)
         {
-            healthValueString += car[i + healthDataLcalIndex + 1];
+            healthValueString += car[i + healthDataIndex + 1];
         }
         // Health runs from after h to g; float.Parse follows the current culture, as does Append
         // when saving.
         healthValue = float.Parse(healthValueString);
 
-        int gearValueStringLength = paintDataIndex - gearDataLcalIndex - 1;
+        int gearValueStringLength = paintDataIndex - gearDataIndex - 1;
         string gearValueString = null;
         for (i = 0; i < gearValueStringLength; i++)
         {
-            gearValueString += car[i + gearDataLcalIndex + 1];
+            gearValueString += car[i + gearDataIndex + 1];
         }
         gearValue = float.Parse(gearValueString);
 
@@ -138,13 +138,13 @@ public class GarageCarProperty : MonoBehaviour
         currentPaintID = (int.Parse(paintValueString));
 
         // The wheel value runs to the end of the string.
-        int paintValueStringLength2 = car.Length - wheelDataIndex - 1;
-        string paintValueString2 = null;
-        for (i = 0; i < paintValueStringLength2; i++)
+        int wheelValueStringLength = car.Length - wheelDataIndex - 1;
+        string wheelValueString = null;
+        for (i = 0; i < wheelValueStringLength; i++)
         {
-            paintValueString2 += car[i + wheelDataIndex + 1];
+            wheelValueString += car[i + wheelDataIndex + 1];
         }
-        currentWheelID = (float.Parse(paintValueString2));
+        currentWheelID = (float.Parse(wheelValueString));
 
         // Zero health marks a freshly unlocked car, so defaults come from the car settings and are
         // saved; otherwise the saved values overwrite the settings.
@@ -235,8 +235,8 @@ public class GarageCarProperty : MonoBehaviour
         VelriNorCarSettings.VelriNorCarSetting currentCarObject = Game.GetCurrentCarObject(carIndex);
         int lockedValueStartIndex = car.IndexOf("r");
         int paintLockedValueStartIndex = car.IndexOf("c");
-        int healthDataLcalIndex = car.IndexOf("h");
-        int gearDataLcalIndex = car.IndexOf("g");
+        int healthDataIndex = car.IndexOf("h");
+        int gearDataIndex = car.IndexOf("g");
         int paintDataIndex = car.IndexOf("p");
         int wheelDataIndex = car.IndexOf("w");
         int carLocalDataEndIndex = car.Length;
@@ -249,7 +249,7 @@ public class GarageCarProperty : MonoBehaviour
             mWheelsLocked[i] = int.Parse((car[i + lockedValueStartIndex + 1]).ToString());
         }
 
-        int paintRecordLength = healthDataLcalIndex - paintLockedValueStartIndex - 1;
+        int paintRecordLength = healthDataIndex - paintLockedValueStartIndex - 1;
         int[] mPaintsLocked = new int[paintRecordLength];
 
         for (i = 0; i < paintRecordLength; i++)
@@ -257,11 +257,11 @@ public class GarageCarProperty : MonoBehaviour
             mPaintsLocked[i] = int.Parse((car[i + paintLockedValueStartIndex + 1]).ToString());
         }
 
-        int gearValueStringLength = paintDataIndex - gearDataLcalIndex - 1;
+        int gearValueStringLength = paintDataIndex - gearDataIndex - 1;
         string gearValueString = null;
         for (i = 0; i < gearValueStringLength; i++)
         {
-            gearValueString += car[i + gearDataLcalIndex + 1];
+            gearValueString += car[i + gearDataIndex + 1];
         }
 
         int paintValueStringLength = wheelDataIndex - paintDataIndex - 1;

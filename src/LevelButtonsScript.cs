@@ -15,15 +15,15 @@ public class LevelButtonsScript : MonoBehaviour {
 	/// object.
 	/// </summary>
 	void Start () {
-        int mapIDUnlocked = int.Parse(parentTransform.name) - 1;
-        int missionIDUnlocked = int.Parse(this.transform.name) - 1;
+        int mapID = int.Parse(parentTransform.name) - 1;
+        int missionID = int.Parse(this.transform.name) - 1;
 
         // Unlocked if the map is before the current one, or is the current one with the mission at
         // or before the current mission.
-        if ((mapIDUnlocked < Game.currentUnlockedMap) || ((mapIDUnlocked == Game.currentUnlockedMap) && (missionIDUnlocked <= Game.currentUnlockedMission)))
+        if ((mapID < Game.currentUnlockedMap) || ((mapID == Game.currentUnlockedMap) && (missionID <= Game.currentUnlockedMission)))
         {
             lockSprite.SetActive(false);
-            int starValue = Game.LoadStarValue(mapIDUnlocked, missionIDUnlocked);
+            int starValue = Game.LoadStarValue(mapID, missionID);
             starsFilled.EnableStars(starValue);
         }
         else
@@ -32,7 +32,7 @@ public class LevelButtonsScript : MonoBehaviour {
         }
 
         // Mission index 14 is unlocked on any reached map, but keeps the star state set above.
-        if (mapIDUnlocked <= Game.currentUnlockedMap && missionIDUnlocked == 14)
+        if (mapID <= Game.currentUnlockedMap && missionID == 14)
         {
             lockSprite.SetActive(false);
         }

@@ -45,9 +45,9 @@ public class UITweenScale: MonoBehaviour
 	{		
 		if (startRecordTime && !isForward)
 		{
-			float ttt = Time.realtimeSinceStartup - startTime;
+			float elapsed = Time.realtimeSinceStartup - startTime;
 			
-			if (ttt > startDelay)
+			if (elapsed > startDelay)
 			{
 				isForward = true;
 			}
@@ -67,9 +67,7 @@ public class UITweenScale: MonoBehaviour
 		
 		myTransform.localScale = tweenScale;
 		
-		float activeTime = Time.fixedDeltaTime;
-		
-		stepCount += activeTime * (1f / duration);;
+		stepCount += Time.fixedDeltaTime * (1f / duration);
 		stepCount = Mathf.Clamp01(stepCount);
 		if (stepCount >= 1f) 
 		{

@@ -25,11 +25,11 @@ public class dynamicTankScript : MonoBehaviour {
 		
 		// Skips animation when the hero is more than 100 units away on the horizontal plane
 		// (squared distance over 10000).
-		Vector3 cameraPos = HeroCarProperty.instance.position - transform.position;
-		cameraPos.y = 0;
-		float dist = Vector3.SqrMagnitude( cameraPos );
+		Vector3 toHero = HeroCarProperty.instance.position - transform.position;
+		toHero.y = 0;
+		float sqrDist = Vector3.SqrMagnitude( toHero );
 		
-		if( dist > 10000)
+		if( sqrDist > 10000)
 		{
 			return;
 		}
