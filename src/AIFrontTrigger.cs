@@ -38,7 +38,7 @@ public class AIFrontTrigger : MonoBehaviour {
 		{
 		// The sign of the cross product's y tells which side the obstacle lies on relative to the
 		// chase direction; the car turns away from it.
-		vp.chaseTurnDirectionClockWise = !(Mathf.Sign(  Vector3.Cross(otherVector.normalized, currentVector.normalized).y ) == 1 );
+		vp.chaseTurnDirectionClockWise = Mathf.Sign(  Vector3.Cross(otherVector.normalized, currentVector.normalized).y ) != 1;
 			
 		}
 		vp.STOP_ACCELERATION = true;

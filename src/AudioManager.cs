@@ -71,11 +71,11 @@ public class AudioManager : MonoBehaviour {
 		trafficSound [index].Play ();
 	}
 
-	internal void MuteTrafficSound(bool v)
+	internal void MuteTrafficSound(bool mute)
 	{
 		for (int i = 0; i < trafficSound.Length; i++) 
 		{
-			trafficSound[i].mute = v;
+			trafficSound[i].mute = mute;
 		}
 	}
 	internal void PlayMainMenuSTK()
@@ -141,58 +141,58 @@ public class AudioManager : MonoBehaviour {
 
 	internal void MuteUnmuteAudio ()
 	{
-		bool v = Game.musicOn == 1?false:true;
+		bool mute = Game.musicOn != 1;
 
-		buttonClickSound.mute = v;
-		gameOverCrashSound.mute = v;
-		gameOverTimeUpSound.mute = v;
-		checkpointSound.mute = v;
-		timerSound.mute = v;
-		gameplayMusic.mute = v;
-		mainMenuMusic.mute = v;
-		missionSuccessful.mute = v;
-		explodeSound.mute = v;
-		dustbinHitSound.mute = v;
-		MuteTrafficSound(v);
-		carHitSound.mute = v;
-		cameraWooshSound.mute = v;
-		starSound.mute = v;
-		itemUnlockedSound.mute = v;
-		cashAdditionSound.mute = v;
+		buttonClickSound.mute = mute;
+		gameOverCrashSound.mute = mute;
+		gameOverTimeUpSound.mute = mute;
+		checkpointSound.mute = mute;
+		timerSound.mute = mute;
+		gameplayMusic.mute = mute;
+		mainMenuMusic.mute = mute;
+		missionSuccessful.mute = mute;
+		explodeSound.mute = mute;
+		dustbinHitSound.mute = mute;
+		MuteTrafficSound(mute);
+		carHitSound.mute = mute;
+		cameraWooshSound.mute = mute;
+		starSound.mute = mute;
+		itemUnlockedSound.mute = mute;
+		cashAdditionSound.mute = mute;
 	}
 
 	internal void MuteGamePlayWhenAudioIsStopped()
 	{
-		bool v = Game.musicOn == 1?false:true;
-		AudioSource[] sources = FindObjectsOfType<AudioSource> () as AudioSource[];
+		bool mute = Game.musicOn != 1;
+		AudioSource[] sources = FindObjectsOfType<AudioSource> ();
 		for(int i = 0;i<sources.Length;i++)
 		{
-			sources[i].mute=v;
+			sources[i].mute=mute;
 		}
 	}
 
 	internal void MuteGamePlay()
 	{
-		bool v = Game.musicOn == 1?false:true;
-		if(!v)
+		bool mute = Game.musicOn != 1;
+		if(!mute)
 		{
 			return;
 		}
-		AudioSource[] sources = FindObjectsOfType<AudioSource> () as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType<AudioSource> ();
 		for(int i = 0;i<sources.Length;i++)
 		{
-			sources[i].mute = v;
+			sources[i].mute = mute;
 		}
 	}
 
 	internal void UnmuteMuteGamePlay()
 	{
-		bool v = Game.musicOn == 1?true:false;
-		if(!v)
+		bool musicOn = Game.musicOn == 1;
+		if(!musicOn)
 		{
 			return;
 		}
-		AudioSource[] sources = FindObjectsOfType<AudioSource> () as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType<AudioSource> ();
 		for(int i = 0;i<sources.Length;i++)
 		{
 			sources[i].mute = false;

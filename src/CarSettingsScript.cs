@@ -11,7 +11,7 @@ public class CarSettingsScript : MonoBehaviour {
             carName = "Car_prefabs/pursuitCar";
 
         GameObject carPrefab = Resources.Load(carName) as GameObject;
-		GameObject car = (GameObject)Instantiate(carPrefab);
+		GameObject car = Instantiate(carPrefab);
 
         // Frees the prefab assets not in use once the instance exists.
         Resources.UnloadUnusedAssets();

@@ -31,7 +31,7 @@ public class CheckpointTrigger : MonoBehaviour
 		// PointsThenPursuit, 4 EndlessPursuit.
 		typeInt = ((int)type);
 		
-		if(typeInt != 1)
+		if(typeInt != (int)CheckpointProperty.Progressive)
 		{
 			flagPoints = null;
 		}
@@ -40,7 +40,7 @@ public class CheckpointTrigger : MonoBehaviour
 			currentPointIndex = 0;
 			transform.position = checkPointArray[currentPointIndex].position;
 		}
-		if(typeInt == 3)// PointsThenPursuit
+		if(typeInt == (int)CheckpointProperty.PointsThenPursuit)
 		{
 			currentPointIndex = 0;
 			transform.position = checkPointArray[currentPointIndex].position;
@@ -68,7 +68,7 @@ public class CheckpointTrigger : MonoBehaviour
 	{
 		if( Game.gameState == GameState.Running )
 		{
-			if(typeInt != 4)
+			if(typeInt != (int)CheckpointProperty.EndlessPursuit)
 			{
 				// This lerp eases back toward the targets that SlowTimeScale sets for the
 				// checkpoint dip.
@@ -99,7 +99,7 @@ public class CheckpointTrigger : MonoBehaviour
 	}
 	void OnDrawGizmos()
 	{
-		if(typeInt == 4)
+		if(typeInt == (int)CheckpointProperty.EndlessPursuit)
 		{
 			Gizmos.color = new Color(1f, 0.6f, 0);
 		}
@@ -113,19 +113,19 @@ public class CheckpointTrigger : MonoBehaviour
 			return;
 		}
 
-		if(typeInt == 4)
+		if(typeInt == (int)CheckpointProperty.EndlessPursuit)
 		{
 			return;
 		}
 
 		if(mCollider.gameObject.CompareTag("GateTrigger"))
 		{
-			if(typeInt == 0)
+			if(typeInt == (int)CheckpointProperty.Onepoint)
 			{
 				GameTimer.instance.LevelCompleted();
 				mParticle.gameObject.SetActive(false);
 			}
-			else if(typeInt == 1)
+			else if(typeInt == (int)CheckpointProperty.Progressive)
 			{
 				if (currentPointIndex < checkPointArray.Length)
 				{
@@ -152,13 +152,13 @@ public class CheckpointTrigger : MonoBehaviour
 				
 				transform.position = checkPointArray[currentPointIndex].position;
 			}
-			else if(typeInt == 2)
+			else if(typeInt == (int)CheckpointProperty.Endless)
 			{
 				StartCoroutine(SlowTimeScale());
 				ScoreVelrinorManager.instance.AddCheckpoint();
 				GameTimer.instance.AddExtraTime();
 				CheckStarActivation();
-				DebugPotentialWaypoints(mCollider.transform.root.position);
+				MoveToRandomWaypoint(mCollider.transform.root.position);
 			}
 			else 
 			{
@@ -204,7 +204,7 @@ public class CheckpointTrigger : MonoBehaviour
 	/// is in range, any waypoint is used. The previous point is redrawn once when another choice
 	/// exists, though the redraw can still land on an adjacent pick.
 	/// </summary>
-	void DebugPotentialWaypoints(Vector3 carPos)
+	void MoveToRandomWaypoint(Vector3 carPos)
 	{
 		float rangeStart = StartRange;
 		float rangeEnd = EndRange;
@@ -221,19 +221,19 @@ public class CheckpointTrigger : MonoBehaviour
 		}
 		if (points.Count <= 0) 
 		{
-			int num = UnityEngine.Random.Range(0, AllWayPoints.instance.allWP.Length);
-			points.Add(AllWayPoints.instance.allWP[num].transform);
+			int randomIndex = UnityEngine.Random.Range(0, AllWayPoints.instance.allWP.Length);
+			points.Add(AllWayPoints.instance.allWP[randomIndex].transform);
 		}
-		int pickType = UnityEngine.Random.Range(0, points.Count);
-		Transform tempTransfrom = points[pickType] as Transform;
-		if(tempTransfrom == lastPoint && points.Count > 1)
+		int pickIndex = UnityEngine.Random.Range(0, points.Count);
+		Transform pickedPoint = points[pickIndex] as Transform;
+		if(pickedPoint == lastPoint && points.Count > 1)
 		{
-			points.Remove(points[pickType]);
-			pickType = UnityEngine.Random.Range(0, points.Count);
-			tempTransfrom = points[pickType] as Transform;
+			points.Remove(points[pickIndex]);
+			pickIndex = UnityEngine.Random.Range(0, points.Count);
+			pickedPoint = points[pickIndex] as Transform;
 		}
-		transform.position = tempTransfrom.position;
-		lastPoint = tempTransfrom;
+		transform.position = pickedPoint.position;
+		lastPoint = pickedPoint;
 		points = null;
 	}
 	/// <summary>

@@ -550,39 +550,39 @@ public class ChopperAI : MonoBehaviour
 
 	int LoadComebackTime()
 	{
-		int chkPointIndex = 0;
+		int comebackTime = 0;
 		int ChkPointNum = ScoreVelrinorManager.instance.chkPointCount;
 
 		if (ChkPointNum < 3)
 		{
-			chkPointIndex = 15;
+			comebackTime = 15;
 		}
 		else if (ChkPointNum < 5)
 		{
-			chkPointIndex = 14;
+			comebackTime = 14;
 		}
 		else if (ChkPointNum < 6)
 		{
-			chkPointIndex = 13;
+			comebackTime = 13;
 		}
 		else if (ChkPointNum < 11)
 		{
-			chkPointIndex = 12;
+			comebackTime = 12;
 		}
 		else if (ChkPointNum < 12)
 		{
-			chkPointIndex = 11;
+			comebackTime = 11;
 		}
 		else if (ChkPointNum < 13)
 		{
-			chkPointIndex = 10;
+			comebackTime = 10;
 		}
 		else
 		{
-			chkPointIndex = 9;
+			comebackTime = 9;
 		}
 
-		return chkPointIndex;
+		return comebackTime;
 	}
 
 

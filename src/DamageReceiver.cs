@@ -85,8 +85,8 @@ public class DamageReceiver : MonoBehaviour {
 
     void Start () {
         if (VelriNorCarSettings.instance) {
-            VelriNorCarSettings.VelriNorCarSetting gas = Game.GetCurrentCarObject (Game.currentCarIndex);
-            floatCurrentHealth = gas.currentHealth;
+            VelriNorCarSettings.VelriNorCarSetting currentCar = Game.GetCurrentCarObject (Game.currentCarIndex);
+            floatCurrentHealth = currentCar.currentHealth;
             // Max health is set equal to the stored current health, so the ratio always starts at
             // 1 and the bar begins full.
             floatMaxHealth = floatCurrentHealth;
@@ -128,10 +128,10 @@ public class DamageReceiver : MonoBehaviour {
         // from viewport 0..1 to canvas coordinates centred on zero.
         if (healthBar && barCanvasGroup.alpha > 0) {
             Vector3 position = myTransform.TransformPoint (0, 0, -2.1f);
-            Vector2 temp = mainCamera.WorldToViewportPoint (position);
+            Vector2 viewportPoint = mainCamera.WorldToViewportPoint (position);
             Vector2 WorldObject_ScreenPosition = new Vector2 (
-                                                     ((temp.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)),
-                                                     ((temp.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
+                                                     ((viewportPoint.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)),
+                                                     ((viewportPoint.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
             heathBarRect.anchoredPosition = WorldObject_ScreenPosition;
             // Eases toward the real ratio at a rate of 3 per second instead of snapping, so the
             // bar drains smoothly.

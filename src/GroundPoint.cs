@@ -12,7 +12,7 @@ public class GroundPoint : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		(gameObject).name = GetType().ToString();
+		gameObject.name = GetType().ToString();
 		transform.localScale = Vector3.one;
 	}
 

@@ -16,26 +16,26 @@ public class MapProperty : MonoBehaviour {
         
         // Every per-mission array below is indexed by this one value, so each must have an entry
         // at currentMission or Awake throws before the scene is styled.
-        int temp = LevelsMissionManager.instance.currentMission;
-		SceneManager.LoadScene(missions[temp], LoadSceneMode.Additive);
-		roadMtl.mainTexture=roadTex[temp];
-		grassMtl.mainTexture=grassTex[temp];
-        roadcrossMtl.mainTexture = roadcrossTex[temp];
-		roadMtl.SetTexture("_LightMap", lightMapRoad[temp]);
-		grassMtl.SetTexture("_LightMap", lightMapGrass[temp]);
-        roadcrossMtl.SetTexture("_LightMap", lightMapRoadCross[temp]);
-        RenderSettings.fogColor = fogColor[temp];
-        Camera.main.gameObject.GetComponent<Skybox>().material = skyboxMtl[temp];
+        int missionIndex = LevelsMissionManager.instance.currentMission;
+		SceneManager.LoadScene(missions[missionIndex], LoadSceneMode.Additive);
+		roadMtl.mainTexture=roadTex[missionIndex];
+		grassMtl.mainTexture=grassTex[missionIndex];
+        roadcrossMtl.mainTexture = roadcrossTex[missionIndex];
+		roadMtl.SetTexture("_LightMap", lightMapRoad[missionIndex]);
+		grassMtl.SetTexture("_LightMap", lightMapGrass[missionIndex]);
+        roadcrossMtl.SetTexture("_LightMap", lightMapRoadCross[missionIndex]);
+        RenderSettings.fogColor = fogColor[missionIndex];
+        Camera.main.gameObject.GetComponent<Skybox>().material = skyboxMtl[missionIndex];
         
         // These assignments repeat the block above with the same values.
-        roadMtl.mainTexture = roadTex[temp];
-        grassMtl.mainTexture = grassTex[temp];
-        roadcrossMtl.mainTexture = roadcrossTex[temp];
-        roadMtl.SetTexture("_LightMap", lightMapRoad[temp]);
-        grassMtl.SetTexture("_LightMap", lightMapGrass[temp]);
-        roadcrossMtl.SetTexture("_LightMap", lightMapRoadCross[temp]);
-        RenderSettings.fogColor = fogColor[temp];
-        Camera.main.gameObject.GetComponent<Skybox>().material = skyboxMtl[temp];
+        roadMtl.mainTexture = roadTex[missionIndex];
+        grassMtl.mainTexture = grassTex[missionIndex];
+        roadcrossMtl.mainTexture = roadcrossTex[missionIndex];
+        roadMtl.SetTexture("_LightMap", lightMapRoad[missionIndex]);
+        grassMtl.SetTexture("_LightMap", lightMapGrass[missionIndex]);
+        roadcrossMtl.SetTexture("_LightMap", lightMapRoadCross[missionIndex]);
+        RenderSettings.fogColor = fogColor[missionIndex];
+        Camera.main.gameObject.GetComponent<Skybox>().material = skyboxMtl[missionIndex];
     }
 
 	void Start () {

@@ -29,7 +29,7 @@ public class SocialDemo : MonoBehaviour
     {
     }
 
-    private static ReignServices.CaptureScreenShotCallbackMethod td;
+    private static ReignServices.CaptureScreenShotCallbackMethod screenShotCallback;
 
     /// <summary>
     /// The callback delegate is cached in a static field so the same instance is passed on each
@@ -37,11 +37,11 @@ public class SocialDemo : MonoBehaviour
     /// </summary>
     public static void shareAndSendPic()
     {
-        if (td == null)
+        if (screenShotCallback == null)
         {
-            td = captureScreenShotCallback;
+            screenShotCallback = captureScreenShotCallback;
         }
-        ReignServices.CaptureScreenShot(td);
+        ReignServices.CaptureScreenShot(screenShotCallback);
     }
 
     public static void captureScreenShotCallback(byte[] data)

@@ -25,7 +25,7 @@ public class TutorialProperty : MonoBehaviour
 			if (tutorialObject.TUTORIAL_LEVEL == 1) {
 				// A root yaw of 90 degrees or less selects the right-tap prompt; otherwise the
 				// left-tap message is shown.
-				ExecuteLevelOneTutorial ((mCollider.transform.root.transform.eulerAngles.y <= 90f)? true : false);
+				ExecuteLevelOneTutorial (mCollider.transform.root.transform.eulerAngles.y <= 90f);
 			}
 			else if (tutorialObject.TUTORIAL_LEVEL == 2) {
 				ExecuteLevelTwoTutorial ();

@@ -15,7 +15,7 @@ public class UIScaleEffect : MonoBehaviour
 	public float maxScale = 1.2f;
 	public float minScale = 0.9f;
 	private bool isPlaying;
-	private float ttt;
+	private float pingPongTime;
 	private float startTime;
 	public float delay;
 	public EffectType effectType;
@@ -32,17 +32,17 @@ public class UIScaleEffect : MonoBehaviour
 		
 		if (isPlaying)
 		{
-			ttt += Time.deltaTime * speed;
+			pingPongTime += Time.deltaTime * speed;
 			
 			// The defaults 0.9 and 1.2 give a 0.3 span at 0.5 per second, so one grow or one
 			// shrink takes 0.6 seconds.
-			pingPongScale = minScale + Mathf.PingPong(ttt, deltaScale);
+			pingPongScale = minScale + Mathf.PingPong(pingPongTime, deltaScale);
 			transform.localScale = Vector3.one * pingPongScale;
 		}
 		else
 		{
 			transform.localScale = Vector3.one;
-			ttt = 0f;
+			pingPongTime = 0f;
 		}
 	}
 	
