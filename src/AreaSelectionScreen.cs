@@ -37,15 +37,15 @@ public class AreaSelectionScreen : MonoBehaviour {
     /// The area's and button's object names must be integers, stored one lower as zero-based stage
     /// and mission.
     /// </summary>
-    public void BtnStartEndlessLevel(EndlessMissionButton endlessID)
+    public void BtnStartEndlessLevel(EndlessMissionButton missionButton)
     {
         int cityIDUnlocked = int.Parse(this.gameObject.name);
-        int missionID = int.Parse(endlessID.gameObject.name);
+        int missionID = int.Parse(missionButton.gameObject.name);
 
         // Too few stars opens the popup with the required count instead of loading.
-        if(Game.totalStars < endlessID.starsToUnlock)
+        if(Game.totalStars < missionButton.starsToUnlock)
         {
-            string noStarText = string.Format("{0} stars required.\nGet More Stars?", endlessID.starsToUnlock);
+            string noStarText = string.Format("{0} stars required.\nGet More Stars?", missionButton.starsToUnlock);
             noStarPopup.SetTextValue(noStarText);
             noStarPopup.ActivateObject();
         }

@@ -54,29 +54,29 @@ public class DestinationPointer : MonoBehaviour
             {
                 signCounter = 0;
             }
-            Vector3 WorldPoint = mainCamera.WorldToScreenPoint(myTransform.position);
-            Vector3 WorldPoint1 = mainCamera.WorldToScreenPoint(target.position);
-            Vector3 ScreenPos = mainCamera.WorldToViewportPoint(myTransform.position);
+            Vector3 selfScreenPoint = mainCamera.WorldToScreenPoint(myTransform.position);
+            Vector3 targetScreenPoint = mainCamera.WorldToScreenPoint(target.position);
+            Vector3 viewportPos = mainCamera.WorldToViewportPoint(myTransform.position);
             // Viewport 0..1 is mapped to canvas units centred on zero, e.g. x 0.75 on an 800-wide
             // canvas gives 600 - 400 = 200.
-            WorldObject_ScreenPosition = new Vector2(((ScreenPos.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)),
-                                                        ((ScreenPos.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
+            WorldObject_ScreenPosition = new Vector2(((viewportPos.x * CanvasRect.sizeDelta.x) - (CanvasRect.sizeDelta.x * 0.5f)),
+                                                        ((viewportPos.y * CanvasRect.sizeDelta.y) - (CanvasRect.sizeDelta.y * 0.5f)));
             arrowRect.anchoredPosition = WorldObject_ScreenPosition;
 
             Vector3 distVector = target.position - myTransform.position;
             // Height is dropped so the arrow angle depends only on the ground-plane direction.
             distVector.y = 0;
 
-            Vector3 vec1 = distVector;
-            Vector3 vec2 = new Vector3(mainCamera.gameObject.transform.forward.x, 0, mainCamera.gameObject.transform.forward.z);
+            Vector3 targetDirection = distVector;
+            Vector3 cameraForward = new Vector3(mainCamera.gameObject.transform.forward.x, 0, mainCamera.gameObject.transform.forward.z);
 
-            float finAngle = Vector3.Angle(vec1, vec2);
+            float finAngle = Vector3.Angle(targetDirection, cameraForward);
             // Vector3.Angle is unsigned (0..180); the sign of the cross product's y picks left or
             // right of the camera's forward.
-            float crossAngle = Vector3.Cross(vec1, vec2).y;
+            float crossAngle = Vector3.Cross(targetDirection, cameraForward).y;
             float sign = Mathf.Sign(crossAngle);
 
-            float xnSign = Mathf.Sign(WorldPoint1.x - WorldPoint.x);
+            float xnSign = Mathf.Sign(targetScreenPoint.x - selfScreenPoint.x);
 
             // The +90 offset turns the angle into the arrow sprite's rotation; the fixed 50 tilts
             // it on X.

@@ -41,7 +41,7 @@ public class FollowWaypoint : MonoBehaviour {
 		
 		car.targetPointChase	=		currentTargetPoint.position;
 		
-		if((bool)LevelsMissionManager.instance && LevelsMissionManager.instance.currentMission == 14){
+		if(LevelsMissionManager.instance && LevelsMissionManager.instance.currentMission == 14){
 			// Waypoint speed is scaled by 20, or by 25 in mission 14; a speed of 0.5 gives 10.
 			car.targetSpeed 		=	currentTargetPoint.speed * 25;
 		}

@@ -22,8 +22,8 @@ public class LightBlink : MonoBehaviour
 	{
 		if(sirenSound)
 		{
-			bool bl = Game.musicOn == 1 ? false : true;
-			if(!bl)
+			bool soundOff = Game.musicOn != 1;
+			if(!soundOff)
 			{
 				sirenSound.Play ();
 			}

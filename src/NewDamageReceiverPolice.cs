@@ -34,22 +34,22 @@ public class NewDamageReceiverPolice : MonoBehaviour
         {
             // A front hit sets the turn direction from which side the contact normal lies on
             // relative to the chase target.
-            vp.chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, vp.targetPointChase - vp.transform.position).y) == 1);
+            vp.chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, vp.targetPointChase - vp.transform.position).y) != 1;
         }
 
         vp.hitCounter = 4;
         
         if (mCollision.gameObject.CompareTag("Player") || mCollision.gameObject.CompareTag("HeroCar"))
         {
-            Rigidbody r = mCollision.gameObject.GetComponent<Rigidbody>();
-            if (r)
+            Rigidbody playerBody = mCollision.gameObject.GetComponent<Rigidbody>();
+            if (playerBody)
             {
                 Vector3 normal = mCollision.contacts[0].normal;
                 normal.y = 0;
                 // Pushes the player flat along the contact normal with an impulse of one hundredth
                 // of the impact speed, e.g. 30 units/s gives 0.3. The police car is then sent back
                 // along the reversed normal.
-                r.AddForce(normal * mCollision.relativeVelocity.magnitude / 100, ForceMode.Impulse);
+                playerBody.AddForce(normal * mCollision.relativeVelocity.magnitude / 100, ForceMode.Impulse);
                 vp.hitCounter = 4;
                 vp.rb.velocity = mCollision.contacts[0].normal * -200;
             }

@@ -27,10 +27,10 @@ public class RegionParticlesControl : MonoBehaviour {
 
 		Vector3 diff = HeroCarProperty.instance.position - position;
 		diff.y = 0f;
-		float distance = Vector3.SqrMagnitude(diff);
+		float sqrDistance = Vector3.SqrMagnitude(diff);
 
 		// Squared comparison: with distance 50, particles play within 50 units and pause beyond.
-		if (distance < this.distance * this.distance) { //squared distance here			
+		if (sqrDistance < this.distance * this.distance) { //squared distance here			
 			if (!ps.isPlaying) {
 				ps.Play();
 			}

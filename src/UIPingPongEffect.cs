@@ -16,7 +16,7 @@ public class UIPingPongEffect : MonoBehaviour
 	public float maxPos = 5;
 	public float minPos = 2;
 	private bool isPlaying;
-	private float ttt;
+	private float pingPongTime;
 	private float startTime;
 	public float delay;
 	public EffectType effectType;
@@ -35,17 +35,17 @@ public class UIPingPongEffect : MonoBehaviour
 		
 		if (isPlaying)
 		{
-			ttt += Time.deltaTime * speed;
+			pingPongTime += Time.deltaTime * speed;
 			
-			// With minPos 2, maxPos 5 and speed 0.5, ttt grows by 0.5 per second and PingPong
+			// With minPos 2, maxPos 5 and speed 0.5, pingPongTime grows by 0.5 per second and PingPong
 			// spans 0 to 3, so each swing from +2 to +5 takes 6 seconds.
-			float pingpong = minPos + Mathf.PingPong(ttt, deltaScale);
+			float pingpong = minPos + Mathf.PingPong(pingPongTime, deltaScale);
 			transform.localPosition = new Vector3(startX + pingpong, transform.localPosition.y, transform.localPosition.z);
 		}
 		else
 		{
 			transform.localPosition = new Vector3(startX, transform.localPosition.y, transform.localPosition.z);
-			ttt = 0f;
+			pingPongTime = 0f;
 		}
 	}
 	

@@ -159,8 +159,8 @@ public class VelrinorBoard : MonoBehaviour
                             string[] globalRankArray = globalLeaderBoard1Rank.Split('/');
                             if (globalRankArray.Length >= 1)
                             {
-                                int globalRankO = int.Parse(globalRankArray[0]);
-                                if (globalRankO == 1)
+                                int globalRank = int.Parse(globalRankArray[0]);
+                                if (globalRank == 1)
                                 {
                                     Game.achGlobalRankOneAchieved = 1;
                                     //Unlock acheivment! => Top global ranker
@@ -173,8 +173,8 @@ public class VelrinorBoard : MonoBehaviour
                             string[] globalRankArray = globalLeaderBoard2Rank.Split('/');
                             if (globalRankArray.Length >= 1)
                             {
-                                int globalRankO = int.Parse(globalRankArray[0]);
-                                if (globalRankO == 1)
+                                int globalRank = int.Parse(globalRankArray[0]);
+                                if (globalRank == 1)
                                 {
                                     Game.achGlobalRankOneAchieved = 1;
                                     //Unlock acheivment! => Top global ranker
@@ -215,8 +215,8 @@ public class VelrinorBoard : MonoBehaviour
 
                             leaderboardScreen.globalEntries[i].playerScore.text = responseData.scores.top24hrsPlayers.ElementAt<RankedPlayer>(i).score;
                         }
-                        int val = -1;
-                        int val2 = -1;
+                        int priorRank = -1;
+                        int currentRank = -1;
 
                         dailyRank = responseData.scores.hrsrank.Replace( "\\", string.Empty);
                         string priorRankOfUserOnCurrentBoard = string.Empty;
@@ -236,23 +236,23 @@ public class VelrinorBoard : MonoBehaviour
                             string[] dateRankArray = priorRankOfUserOnCurrentBoard.Split('/');
                             if (dateRankArray.Length >= 1)
                             {
-                                val = int.Parse(dateRankArray[0]);
+                                priorRank = int.Parse(dateRankArray[0]);
                             }
 
                             dateRankArray = dailyRank.Split('/');
                             if (dateRankArray.Length >= 1)
                             {
-                                val2 = int.Parse(dateRankArray[0]);
+                                currentRank = int.Parse(dateRankArray[0]);
                             }
 
                             if (index != -1) {//Person in top 5 players
-                                leaderboardScreen.globalEntries[index].UpdateRanks(val - val2);
+                                leaderboardScreen.globalEntries[index].UpdateRanks(priorRank - currentRank);
                             }
                             else
                             {//Set holder to unknown person
-                                leaderboardScreen.globalEntries[4].UpdateRanks(val - val2);
+                                leaderboardScreen.globalEntries[4].UpdateRanks(priorRank - currentRank);
                             }
-                            rankDailyDifference = val - val2;//This is to save the rank difference while scrolling the global leaderboard
+                            rankDailyDifference = priorRank - currentRank;//This is to save the rank difference while scrolling the global leaderboard
                         }
                         else
                         {

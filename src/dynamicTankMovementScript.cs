@@ -117,16 +117,16 @@ public class dynamicTankMovementScript : MonoBehaviour {
 
         stopCar = false;
 
-        Vector3 vec = rb.rotation.eulerAngles;
+        Vector3 bodyEuler = rb.rotation.eulerAngles;
 
 
         // Pitch or roll beyond 5 degrees either way is flattened to keep the body upright.
         // eulerAngles are 0..360, so a small negative tilt reads above 355.
-        if ((vec.x > 5 && vec.x < 355) || (vec.z > 5 && vec.z < 355)) {
-            vec.x = 0;
-            vec.z = 0;
+        if ((bodyEuler.x > 5 && bodyEuler.x < 355) || (bodyEuler.z > 5 && bodyEuler.z < 355)) {
+            bodyEuler.x = 0;
+            bodyEuler.z = 0;
 
-            transform.eulerAngles = vec;
+            transform.eulerAngles = bodyEuler;
         }
 
         currentSpeed = rb.velocity.magnitude;
@@ -202,9 +202,9 @@ public class dynamicTankMovementScript : MonoBehaviour {
                         rb.angularVelocity = new Vector3(0, sidewayForce * -1, 0);
                     } else {
 
-                        Vector3 kap = rb.angularVelocity;
-                        kap.Set(0, 0, 0);
-                        rb.angularVelocity = kap;
+                        Vector3 angularVelocity = rb.angularVelocity;
+                        angularVelocity.Set(0, 0, 0);
+                        rb.angularVelocity = angularVelocity;
 
                         startCounter = 0;
                     }
@@ -278,7 +278,7 @@ public class dynamicTankMovementScript : MonoBehaviour {
         if (hitCounter <= 0) {
             // Picks the spin direction that points the tank away from the contact, relative to the
             // target.
-            chaseTurnDirectionClockWise = (Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y) == 1 ? false : true);
+            chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y) != 1;
         }
         if (hitCounter <= 0 && STOP_ACCELERATION) {
             // A hit while braking starts 50 physics steps of recovery.

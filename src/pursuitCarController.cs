@@ -133,10 +133,10 @@ public class pursuitCarController : MonoBehaviour {
         
         if( target )
         {
-        	Vector3 cameraPos = target.position - transform.position;
+        	Vector3 toTarget = target.position - transform.position;
 			// velFactor holds the squared distance to the target here and is turned into a
 			// multiplier below: a catch-up factor for non-pursuit cars, 1 for pursuit cars.
-			velFactor = cameraPos.sqrMagnitude;
+			velFactor = toTarget.sqrMagnitude;
         }
         
         if( !pursuitCar )
@@ -295,7 +295,7 @@ public class pursuitCarController : MonoBehaviour {
 		{
 			// On a front hit, the side of the surface normal relative to the chase target picks
 			// the turn direction for recovery.
-			chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y) == 1);
+			chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y) != 1;
 		}
 
 		// Every counted crash starts 8 fixed steps of recovery.
