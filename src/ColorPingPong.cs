@@ -10,7 +10,7 @@ public class ColorPingPong : MonoBehaviour
 	public Color fromColor = Color.white;
 	public Color toColor = Color.red;
 	public float speed = 1f;
-	private float ttt;
+	private float phase;
 	private Graphic graphic;
 
 	void Awake()
@@ -24,10 +24,10 @@ public class ColorPingPong : MonoBehaviour
 		{
 			return;
 		}
-		ttt += Time.deltaTime * speed;
+		phase += Time.deltaTime * speed;
 
 		// With speed 1, one swing from fromColor to toColor takes a second and the way back another.
-		float t = Mathf.PingPong(ttt, 1f);
+		float t = Mathf.PingPong(phase, 1f);
 		graphic.color = new Color(Mathf.Lerp(fromColor.r, toColor.r, t), Mathf.Lerp(fromColor.g, toColor.g, t),
 			Mathf.Lerp(fromColor.b, toColor.b, t), Mathf.Lerp(fromColor.a, toColor.a, t));
 	}
@@ -38,6 +38,6 @@ public class ColorPingPong : MonoBehaviour
 		{
 			graphic.color = fromColor;
 		}
-		ttt = 0f;
+		phase = 0f;
 	}
 }

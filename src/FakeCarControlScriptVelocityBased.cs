@@ -211,7 +211,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 		}
 		
 		currentSpeed		= rb.velocity.magnitude;
-		var last  			= currentSpeed;
+		var measuredSpeed		= currentSpeed;
 		// With an obstacle ahead the goal is a third of targetSpeed, e.g. 20 becomes about 6.67.
 		if(currentSpeed != 	(STOP_ACCELERATION? targetSpeed / 3 : targetSpeed))
 		{	
@@ -346,11 +346,11 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 				{
 					// Avoidance yaw scales with speed ratio plus 0.1; a near-stopped car (below
 					// 0.5) uses a fixed 0.5, giving 3 rad/s.
-					rb.angularVelocity 		=	new Vector3(0, 6 * (last < 0.5f ? 0.5f : currentSpeed / maxSpeed + 0.1f) ,  0);
+					rb.angularVelocity 		=	new Vector3(0, 6 * (measuredSpeed < 0.5f ? 0.5f : currentSpeed / maxSpeed + 0.1f) ,  0);
 				}
 				else
 				{
-					rb.angularVelocity 		=	new Vector3(0, -6 * (last < 0.5f ? 0.5f : currentSpeed / maxSpeed + 0.1f)  ,  0);
+					rb.angularVelocity 		=	new Vector3(0, -6 * (measuredSpeed < 0.5f ? 0.5f : currentSpeed / maxSpeed + 0.1f)  ,  0);
 				}
 			}
 			
@@ -363,7 +363,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 			
 			//Go bacKWARDS, when collision
 			
-			if(last <= 0.5f && targetSpeed != 0 )
+			if(measuredSpeed <= 0.5f && targetSpeed != 0 )
 			{
 				rb.velocity			=		new Vector3( 	myForward.x * -10,
 				                                             (rb.velocity.y > 0)? 0 : rb.velocity.y, 
@@ -397,7 +397,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
 		
 		if(hitCounter <= 0)
 		{
-			chaseTurnDirectionClockWise = ! (Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y ) == 1 );
+			chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - transform.position).y ) != 1;
 		}
 		
 		if(hitCounter <= 0 && STOP_ACCELERATION)

@@ -138,7 +138,7 @@ internal void EnableGameOverScreens() {
         if (Game.adsRemoved == 0) {
 
             bool isAdvert = false;
-            bool showAd = false;
+            bool showReviewPrompt = false;
 
             // The first two games always ask for an ad; later, a score above 1000 or every sixth
             // game does; otherwise Random.Range(0,3) skips it one time in three.
@@ -184,15 +184,15 @@ internal void EnableGameOverScreens() {
         if (Game.ratedGame == 0)
         {
             // Review prompt on game 10 and every twentieth game while the game is not rated;
-            // showAd only controls this prompt.
+            // showReviewPrompt only controls this prompt.
             if (Game.gamesPlayed % 20 == 0 || Game.gamesPlayed == 10)
             {
-                showAd = true;
+                showReviewPrompt = true;
 
             }
         }
 
-        if (showAd == true) { 
+        if (showReviewPrompt == true) { 
             ScreenHandlerGameplay.instance.reviewGameScreen.SetActive (true);
             }
     }

@@ -61,15 +61,15 @@ public class HeroCarProperty : MonoBehaviour {
         float lowTarget = -1f;
 
         if (HudScreen.instance) {
-            Vector2 temp = HudScreen.instance.arrowRect.pivot;
-            float prevPivotX = temp.x;
+            Vector2 pivot = HudScreen.instance.arrowRect.pivot;
+            float prevPivotX = pivot.x;
             // With topTarget at -0.8, the pivot moves from -1 at rest to -0.2 at 121 mph.
-            temp.x = lowTarget - topTarget * (heroCarSpeed / 121f);
+            pivot.x = lowTarget - topTarget * (heroCarSpeed / 121f);
 
             // Writes the pivot only when it changes by more than 0.0001, which avoids a UI rebuild
             // every frame.
-            if (prevPivotX < ( temp.x - .0001f) ||  prevPivotX > ( temp.x + .0001f)) {
-               HudScreen.instance.arrowRect.pivot = temp;
+            if (prevPivotX < ( pivot.x - .0001f) ||  prevPivotX > ( pivot.x + .0001f)) {
+               HudScreen.instance.arrowRect.pivot = pivot;
             }
 
             //handle sliderscale

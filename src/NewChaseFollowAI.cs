@@ -184,7 +184,7 @@ public class NewChaseFollowAI : MonoBehaviour {
                     float targetBodySpeed = (targetBody) ? targetBody.velocity.magnitude : 0;
                     if ((tr.position - targetPoint).sqrMagnitude < ((1000 * (targetBodySpeed) / 20 + 600) ) || ((tr.position - target.position).sqrMagnitude < (((1000 * (targetBodySpeed)) / 20 + 600))))
                     {
-                        float currentPosition = (tr.position - target.position).sqrMagnitude;
+                        float sqrDistanceToTarget = (tr.position - target.position).sqrMagnitude;
 
                         // A dot product above 0.95 means this car is nearly straight ahead of the
                         // target's nose; it then stops and flags heroCarNearBy.
@@ -198,7 +198,7 @@ public class NewChaseFollowAI : MonoBehaviour {
                             vp.heroCarNearBy = false;
                         }
 
-                        prevDistance = currentPosition;
+                        prevDistance = sqrDistanceToTarget;
                     }
                     else
                     {
@@ -275,7 +275,7 @@ public class NewChaseFollowAI : MonoBehaviour {
                 // if target is a waypoint, pass waypoint when close enough
                 if (targetIsWaypoint)
                 {
-                    // Stays false in this method because it is reset at line 87, so this waypoint
+                    // Stays false because Update resets it earlier, so this waypoint
                     // pass never runs.
                     if ((tr.position - target.position).sqrMagnitude <= targetWaypoint.radius * targetWaypoint.radius)
                     {
@@ -398,7 +398,7 @@ public class NewChaseFollowAI : MonoBehaviour {
             AllWayPoints.allWPStatic[i].hCost = -1;
             AllWayPoints.allWPStatic[i].sorted = false;
         }
-        // The goal gets hCost 0, which ends the recursion at line 361.
+        // The goal gets hCost 0, which ends the recursion in getSHortestPath.
         hPoint.hCost = 0;
         pPoint.gCost = 0;
 
@@ -517,7 +517,7 @@ public class NewChaseFollowAI : MonoBehaviour {
 
     }
 
-    public VehicleWaypoint getNearestPoint(Vector3 abct)
+    public VehicleWaypoint getNearestPoint(Vector3 position)
     {
         float minValue = -1;
         VehicleWaypoint returnObject = null;
@@ -526,17 +526,17 @@ public class NewChaseFollowAI : MonoBehaviour {
             if(i == 0)
             {
                 returnObject = AllWayPoints.allWPStatic[i];
-                minValue =  Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
-            }else if(minValue > (Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z)))
+                minValue =  Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
+            }else if(minValue > (Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z)))
             {
                         returnObject = AllWayPoints.allWPStatic[i];
-                        minValue = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                        minValue = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
         }
         return returnObject;
     }
 
-    public void getNearestPointList(Vector3 abct)
+    public void getNearestPointList(Vector3 position)
     {
         // Sentinels larger than any expected distance, so the first ten waypoints always fill the
         // list.
@@ -555,7 +555,7 @@ public class NewChaseFollowAI : MonoBehaviour {
         int totalCount = 10;
         for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++)
         {
-            float calculatedValue = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+            float calculatedValue = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             // A waypoint goes in only if it beats the current tenth; later slots shift down. With
             // fewer than ten waypoints, the tail keeps entries from earlier calls or null.
             if (minValue[totalCount - 1] > calculatedValue)
@@ -574,12 +574,12 @@ public class NewChaseFollowAI : MonoBehaviour {
                     minValue[j] = minValue[j - 1];
                 }
                 nearestPointHPList[insertIndex] = AllWayPoints.allWPStatic[i];
-                minValue[insertIndex] = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                minValue[insertIndex] = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
         }
     }
 
-    public void getNearestPointList1(Vector3 abct)
+    public void getNearestPointList1(Vector3 position)
     {
         float[] minValue = {
             9999999f,
@@ -596,7 +596,7 @@ public class NewChaseFollowAI : MonoBehaviour {
         int totalCount = 10;
         for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++)
         {
-            float calculatedValue = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+            float calculatedValue = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             if (minValue[totalCount - 1] > calculatedValue)
             {
                 int insertIndex = totalCount - 1;
@@ -613,7 +613,7 @@ public class NewChaseFollowAI : MonoBehaviour {
                     minValue[j] = minValue[j - 1];
                 }
                 nearestPointPPList[insertIndex] = AllWayPoints.allWPStatic[i];
-                minValue[insertIndex] = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                minValue[insertIndex] = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
         }
     }

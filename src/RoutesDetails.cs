@@ -50,16 +50,16 @@ public class RoutesDetails : MonoBehaviour {
 		// non-empty or indexing fails.
 		if( !Game.isCarMode )
 		{
-			int position = Random.Range(0, RoutesDetailWayStatic.Length );
-			Vector3 carPos = RoutesDetailWayStatic[position].transform.position;
+			int startIndex = Random.Range(0, RoutesDetailWayStatic.Length );
+			Vector3 carPos = RoutesDetailWayStatic[startIndex].transform.position;
 			carStartPosition.position = carPos;
 			// The car faces the next waypoint; from the last waypoint it wraps to index 0, so
 			// routes are treated as loops.
-			if( position + 1 < RoutesDetailWayStatic.Length )
+			if( startIndex + 1 < RoutesDetailWayStatic.Length )
 			{
-				carStartPosition.LookAt( RoutesDetailWayStatic[position+1].transform.position );
-				destinationWayPoint = RoutesDetailWayStatic[position+1];
-				destinationTarget.position = RoutesDetailWayStatic[position+1].transform.position;
+				carStartPosition.LookAt( RoutesDetailWayStatic[startIndex+1].transform.position );
+				destinationWayPoint = RoutesDetailWayStatic[startIndex+1];
+				destinationTarget.position = RoutesDetailWayStatic[startIndex+1].transform.position;
 			}
 			else
 			{

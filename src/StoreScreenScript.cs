@@ -103,7 +103,7 @@ public class StoreScreenScript : MonoBehaviour
 	private void Update ()
 	{
 		// Unity's overloaded comparison also treats a destroyed transform as null.
-		if (!(this.frameTransform != null)) {
+		if (this.frameTransform == null) {
 			return;
 		}
 		// Each frame covers deltaTime*10 of the remaining distance, so at 60 fps that is about

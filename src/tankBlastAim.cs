@@ -53,13 +53,13 @@ public class tankBlastAim : MonoBehaviour
 
 		}
 
-		float timeIt = 5.0f;
+		float leadTime = 5.0f;
 		// Lead time falls with the car index, e.g. index 8 gives 5 - 2 × 0.5 = 4 seconds of
 		// predicted motion.
-		timeIt = 5.0f-2*(Game.currentCarIndex/16.0f);
+		leadTime = 5.0f-2*(Game.currentCarIndex/16.0f);
 		
 		Vector3 travelerPos = HeroCarProperty.instance.position + 
-			( !considerVehicleVelocity ? Vector3.zero : HeroCarProperty.instance.vp.rb.velocity * timeIt);
+			( !considerVehicleVelocity ? Vector3.zero : HeroCarProperty.instance.vp.rb.velocity * leadTime);
 		
 		float targetDist;
 		targetDist = ( travelerPos - position ).magnitude;
@@ -123,19 +123,19 @@ public class tankBlastAim : MonoBehaviour
 		theta *= -1f;
 		
 		Vector3 capRotation = tankCap.transform.eulerAngles;
-		Vector3 curvectDir = new Vector3( Mathf.Sin( capRotation.y * Mathf.Deg2Rad ), 0, Mathf.Cos ( capRotation.y * Mathf.Deg2Rad ) );
-		curvectDir /= curvectDir.magnitude;
+		Vector3 capForward = new Vector3( Mathf.Sin( capRotation.y * Mathf.Deg2Rad ), 0, Mathf.Cos ( capRotation.y * Mathf.Deg2Rad ) );
+		capForward /= capForward.magnitude;
 		
-		float canFire = Vector3.Dot ( direction, curvectDir );
+		float canFire = Vector3.Dot ( direction, capForward );
 
 		// The turret fires only when its yaw is within about 8 degrees of the target line (|dot|
 		// at least 0.99).
 		if( canFire >= 0.99f || canFire <= -0.99f ) // Canshoot
 		{
 
-			Vector3 tempPos2 = travelerPos;
-			tempPos2.y = tankCap.transform.position.y;
-			tankCap.transform.LookAt( tempPos2 );
+			Vector3 lookPoint = travelerPos;
+			lookPoint.y = tankCap.transform.position.y;
+			tankCap.transform.LookAt( lookPoint );
 			
 			Vector3 gunRotation = tankGun.transform.eulerAngles;
 			
@@ -156,28 +156,28 @@ public class tankBlastAim : MonoBehaviour
 			{
 				var heading = travelerPos - tankCap.transform.position;
 				var distance = heading.magnitude;
-				var direction1 = heading / distance; 
-				Ray ray = new Ray( tankCap.transform.position, direction1 );
+				var rayDirection = heading / distance; 
+				Ray ray = new Ray( tankCap.transform.position, rayDirection );
 				
 				// The ray is cast from the turret toward the target, using the mask, and any hit
 				// prevents the shot.
 				if (!Physics.Raycast( ray, out rayHit, distance, mask ) )
 				{
-					GameObject temp = Instantiate( bombPrefab,tankCap.transform.position, Quaternion.LookRotation( dir )) as GameObject;
+					GameObject bomb = Instantiate( bombPrefab,tankCap.transform.position, Quaternion.LookRotation( dir )) as GameObject;
 					
-					Rigidbody tempRGD = temp.GetComponent<Rigidbody>();
+					Rigidbody bombBody = bomb.GetComponent<Rigidbody>();
 					
-					ChopperBomb cb = temp.GetComponent<ChopperBomb>();
+					ChopperBomb cb = bomb.GetComponent<ChopperBomb>();
 
 					    if (isHomeScreen)
 					    {
-						    temp.transform.localScale = new Vector3(20.0f, 20.0f, 20.0f);
+						    bomb.transform.localScale = new Vector3(20.0f, 20.0f, 20.0f);
 					    }
 					
 					    // The launch vector is the flat direction plus tan(elevation) upward,
 					    // scaled by v, so its speed exceeds v when aimed high.
 					    direction.y = Mathf.Tan(theta * Mathf.Deg2Rad) * -1;
-					    tempRGD.velocity = (direction ) * v;
+					    bombBody.velocity = (direction ) * v;
 					
 					    AimPointer.transform.position = new Vector3(travelerPos.x, travelerPos.y, travelerPos.z);
 
@@ -193,9 +193,9 @@ public class tankBlastAim : MonoBehaviour
 		}
 		else
 		{
-			Vector3 tempPos2 = travelerPos;
-			tempPos2.y = tankCap.transform.position.y;
-			tankCap.transform.LookAt( tempPos2 );
+			Vector3 lookPoint = travelerPos;
+			lookPoint.y = tankCap.transform.position.y;
+			tankCap.transform.LookAt( lookPoint );
 			if( direction.magnitude != 0 )
 			{
 				tankGun.transform.eulerAngles = new Vector3( theta, tankGun.transform.eulerAngles.y, tankGun.transform.eulerAngles.z);
@@ -216,13 +216,12 @@ public class tankBlastAim : MonoBehaviour
 		float theta = 0.0f;
 		int counter = 100;
 		while(counter-- > 0){
-			float function1 = firstFunction(x, y, v, theta);
-			float function2 = secondFunction(x, y, v, theta);
-			if(function1 < 0.5f && function1 > -0.5f) break;
-			if(function2 == 0) break;
+			float residual = firstFunction(x, y, v, theta);
+			float derivative = secondFunction(x, y, v, theta);
+			if(residual < 0.5f && residual > -0.5f) break;
+			if(derivative == 0) break;
 			
-			float newTheta = theta - function1/function2;
-			theta = newTheta;
+			theta -= residual/derivative;
 		}
 		return theta * Mathf.Rad2Deg;
 	}
