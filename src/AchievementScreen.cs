@@ -105,12 +105,12 @@ public class AchievementScreen : MonoBehaviour {
   /// completed and not already claimed.
   /// </summary>
   public void ClaimAchievements(Transform btn) {
-    int buttonId = int.Parse(btn.name);
+    int achievementIndex = int.Parse(btn.name);
     btn.GetComponent<AchievementStub>().AchievementClaimedUI(claimedColor);
-    if (ScoresDemo.achievementsCompleted[buttonId] && !ScoresDemo.achievementsClaimed[buttonId]) {
-      Game.PersitAchievementsClaimed(buttonId);
+    if (ScoresDemo.achievementsCompleted[achievementIndex] && !ScoresDemo.achievementsClaimed[achievementIndex]) {
+      Game.PersitAchievementsClaimed(achievementIndex);
 
-      Game.totalMoney += GameVariables.achievements[buttonId].moneyToClaim;
+      Game.totalMoney += GameVariables.achievements[achievementIndex].moneyToClaim;
       Game.SaveMoneyInGame();
       RefreshMoneyLabel();
       if (!MAIN_MENU) {

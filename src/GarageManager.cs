@@ -58,7 +58,7 @@ public class GarageManager : MonoBehaviour
 
         GameObject carPrefab = Resources.Load(carName) as GameObject;
         
-        GameObject car = (GameObject)Instantiate(carPrefab);
+        GameObject car = Instantiate(carPrefab);
         car.transform.parent = carPod;
         car.transform.localPosition = new Vector3(0, 0, 0);
         car.transform.localRotation = Quaternion.identity;
@@ -211,17 +211,17 @@ public class GarageManager : MonoBehaviour
     {
         float colorSteps = 0.04f;
 
-        float i = 0;
+        float scaleValue = 0;
         // Steps _ScaleCar by 0.04 every 0.01 s until it passes 1.01, then sets the final colour
         // and resets the scale.
-        while (i < 1.01f)
+        while (scaleValue < 1.01f)
         {
-            i += colorSteps;
-            carBodyMtl.SetFloat("_ScaleCar", i);
+            scaleValue += colorSteps;
+            carBodyMtl.SetFloat("_ScaleCar", scaleValue);
             yield return new WaitForSeconds(0.01f);
         }
 
-        if (i >= 1)
+        if (scaleValue >= 1)
         {
             carBodyMtl.SetColor("_Color", GameVariables.gvCarColor);
             carBodyMtl.SetFloat("_ScaleCar", 0);

@@ -292,18 +292,18 @@ public class PoliceCarController : MonoBehaviour
             {
                 if (!STOP_ACCELERATION)
                 {
-                    Vector3 aa = targetPointChase - myTransform.position;
-                    aa.y = 0;
-                    Vector3 bb = transform.forward;
-                    bb.y = 0;
+                    Vector3 toChasePoint = targetPointChase - myTransform.position;
+                    toChasePoint.y = 0;
+                    Vector3 flatForward = transform.forward;
+                    flatForward.y = 0;
                     if (startCounter <= 0)
                     {
-                        if (aa.normalized != bb.normalized)
+                        if (toChasePoint.normalized != flatForward.normalized)
                         {
                             // The y part of the cross product has a sign that gives the turn
                             // direction toward the chase point, and it grows with the angle up to
                             // 90 degrees.
-                            rb.angularVelocity = new Vector3(0f, (Vector3.Cross(aa.normalized, bb.normalized).y) * -10f, 0);
+                            rb.angularVelocity = new Vector3(0f, (Vector3.Cross(toChasePoint.normalized, flatForward.normalized).y) * -10f, 0);
                         }
                         else
                         {
@@ -397,18 +397,18 @@ public class PoliceCarController : MonoBehaviour
         // Only hits on the collider named frontCollider do this.
         if (mCollision.contacts[0].thisCollider.name.Equals("frontCollider"))
         {
-            chaseTurnDirectionClockWise = (Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - base.transform.position).y) == 1f) ? false : true;
+            chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollision.contacts[0].normal, targetPointChase - base.transform.position).y) != 1f;
         }
         
         hitCounter = 8;
         if (mCollision.gameObject.CompareTag("Player") || mCollision.gameObject.CompareTag("HeroCar"))
         {
-            Rigidbody r = mCollision.gameObject.GetComponent<Rigidbody>();
-            if (r && !pursuitCar)
+            Rigidbody otherBody = mCollision.gameObject.GetComponent<Rigidbody>();
+            if (otherBody && !pursuitCar)
             {
 
-                Vector3 m1 = mCollision.contacts[0].normal;
-                m1.y = 0;
+                Vector3 contactNormal = mCollision.contacts[0].normal;
+                contactNormal.y = 0;
                 hitCounter = 8;
                 accleration = 0f;
                 rb.velocity = new Vector3(0f,0f,0f);
@@ -467,7 +467,7 @@ public class PoliceCarController : MonoBehaviour
         {
             // Both vectors are this car's own forward, so the cross product is zero and this
             // always picks clockwise.
-            chaseTurnDirectionClockWise = (Mathf.Sign(Vector3.Cross(base.transform.forward, base.gameObject.transform.forward).y) <= 0) ? true : false;
+            chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(base.transform.forward, base.gameObject.transform.forward).y) <= 0;
             hitCounter = 2;
             if (mCollision.contacts[0].thisCollider.name.Equals("frontCollider"))
             {

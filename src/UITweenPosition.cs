@@ -57,9 +57,9 @@ public class UITweenPosition : MonoBehaviour
 		if (startRecordTime && !isForward)
 		{
 			// The delay is measured in real time, so it does not depend on timeScale.
-			float ttt = Time.realtimeSinceStartup - startTime;
+			float elapsed = Time.realtimeSinceStartup - startTime;
 			
-			if (ttt > startDelay)
+			if (elapsed > startDelay)
 			{
 				isForward = true;
 			}
@@ -70,10 +70,8 @@ public class UITweenPosition : MonoBehaviour
 			return;
 		}
 		
-		float progress = Time.fixedDeltaTime;
-		
 		// With duration 1 and the default 0.02 fixed step, the tween takes 50 fixed updates.
-		stepCount += progress * (1f / duration);;
+		stepCount += Time.fixedDeltaTime * (1f / duration);
 		stepCount = Mathf.Clamp01(stepCount);
 		
 		Vector3 tweenPosition = myTransform.anchoredPosition;

@@ -35,7 +35,7 @@ public class tankFollowWaypoint : MonoBehaviour {
             return;
         }
 
-        float dist = (currentTargetPoint.transform.position - myTransform.position).sqrMagnitude;
+        float sqrDistance = (currentTargetPoint.transform.position - myTransform.position).sqrMagnitude;
 
         car.targetPointChase = currentTargetPoint.transform.position;
 
@@ -49,7 +49,7 @@ public class tankFollowWaypoint : MonoBehaviour {
 
         // The point counts as reached within twice its radius, so squared distance is compared
         // with radius² times 4.
-        if (dist < currentTargetPoint.radius * currentTargetPoint.radius * 4) {
+        if (sqrDistance < currentTargetPoint.radius * currentTargetPoint.radius * 4) {
 			currentTargetPoint = currentTargetPoint.nextPoint;
             if (currentTargetPoint == null) {
                 car.targetSpeed = 0;
@@ -63,14 +63,12 @@ public class tankFollowWaypoint : MonoBehaviour {
     Quaternion GetRotation() {
         Vector3 pos = currentTargetPoint.transform.position - myTransform.position;
         pos.y = 0;
-        Quaternion q = Quaternion.LookRotation(pos);
-        return q;
+        return Quaternion.LookRotation(pos);
     }
 
     Quaternion WheelRotation(Transform mWheel) {
         Vector3 pos = currentTargetPoint.transform.position - mWheel.position;
         pos.y = 0;
-        Quaternion q = Quaternion.LookRotation(pos, GlobalControl.worldUpDir);
-        return q;
+        return Quaternion.LookRotation(pos, GlobalControl.worldUpDir);
     }
 }
