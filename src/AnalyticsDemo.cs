@@ -41,19 +41,19 @@ public class AnalyticsDemo : MonoBehaviour
 	}
 
 	//=============// events named by the caller, e.g. "Mission_Failed", "Game_Start", "Remove_Ads" //=============
-	public void MissionOverAnalytic(string s)
+	public void MissionOverAnalytic(string eventName)
 	{
-		Analytics.CustomEvent(s, new Dictionary<string, object>());
+		Analytics.CustomEvent(eventName, new Dictionary<string, object>());
 	}
 
-	public void MissionsAnalytic(string s)
+	public void MissionsAnalytic(string eventName)
 	{
-		Analytics.CustomEvent(s, new Dictionary<string, object>());
+		Analytics.CustomEvent(eventName, new Dictionary<string, object>());
 	}
 
-	public void SendAnalyticsResult(string s)
+	public void SendAnalyticsResult(string eventName)
 	{
-		Analytics.CustomEvent(s, new Dictionary<string, object>());
+		Analytics.CustomEvent(eventName, new Dictionary<string, object>());
 	}
 
 	private void OnDestroy()

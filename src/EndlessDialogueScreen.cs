@@ -159,17 +159,17 @@ public class EndlessDialogueScreen : MonoBehaviour
         // while "300/1000" gives 0.3 and the top 50% text. Without a '/' the label stays empty,
         // and non-numeric parts make int.Parse throw.
         textlabel.text = string.Empty;
-        int _rank = 1000;
+        int playerRank = 1000;
         int numberOfPlayers = 1000;
 
-        string[] rank = VelrinorBoard.instance.dailyRank.Split('/');
-        if (rank.Length >= 2)
+        string[] rankParts = VelrinorBoard.instance.dailyRank.Split('/');
+        if (rankParts.Length >= 2)
         {
-           _rank = int.Parse(rank[0]);
-           numberOfPlayers = int.Parse(rank[1]);
+           playerRank = int.Parse(rankParts[0]);
+           numberOfPlayers = int.Parse(rankParts[1]);
            // With 0 players the result is infinity or NaN; both fail every comparison below and
            // fall through to the bottom 50% text.
-           float rankPercent = (float)_rank / (float)numberOfPlayers;
+           float rankPercent = (float)playerRank / (float)numberOfPlayers;
 
             if (rankPercent <= 0.05f)
             {//you are in top 5% of the players
@@ -374,10 +374,8 @@ public class EndlessDialogueScreen : MonoBehaviour
         // Waits one frame before the labels are rewritten.
         yield return null;
 
-        int finalMultipliedCash = ScoreVelrinorManager.instance.moneyEarned;
-        cashEarned += finalMultipliedCash;
-        int mCash = cashEarned;
-        cashEarnedLabel.text = string.Format("${0}", mCash);
+        cashEarned += ScoreVelrinorManager.instance.moneyEarned;
+        cashEarnedLabel.text = string.Format("${0}", cashEarned);
 
         //Update cash label in score screen
         if (ScreenHandlerGameplay.instance != null)

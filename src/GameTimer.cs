@@ -275,13 +275,13 @@ public class GameTimer : MonoBehaviour
     /// checkpointData must be sorted by ascending checkpointCount; returns the last entry reached,
     /// or 0 if none is reached or the array is empty.
     /// </summary>
-    public int GetDataIndexValue(int pValue)
+    public int GetDataIndexValue(int checkpointCount)
     {
         int dataIndex = 0;
 
         for (int i = 0; i < checkpointData.Length; i++)
         {
-            if (pValue >= checkpointData[i].checkpointCount)
+            if (checkpointCount >= checkpointData[i].checkpointCount)
             {
                 dataIndex = i;
             }

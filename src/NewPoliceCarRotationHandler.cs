@@ -17,13 +17,13 @@ public class NewPoliceCarRotationHandler : MonoBehaviour {
         if (mCollider.gameObject.CompareTag("Police"))
         {
             // Another police car sets the direction from the two headings.
-            vp.chaseTurnDirectionClockWise = (Mathf.Sign(Vector3.Cross(vp.transform.forward,this.gameObject.transform.forward).y) < 0) ? true : false;
+            vp.chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(vp.transform.forward,this.gameObject.transform.forward).y) < 0;
             vp.hitCounter = 2;
         }
         else
         {
             // Turn the way that keeps the obstacle on the far side from the chase target.
-            vp.chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(mCollider.gameObject.transform.position - vp.transform.position, vp.targetPointChase - this.transform.position).y) == 1);
+            vp.chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(mCollider.gameObject.transform.position - vp.transform.position, vp.targetPointChase - this.transform.position).y) != 1;
         }
         vp.STOP_ACCELERATION = true;
         // Acceleration stays stopped while any non-ground collider remains inside; it resumes on

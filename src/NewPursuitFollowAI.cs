@@ -62,7 +62,7 @@ public class NewPursuitFollowAI : MonoBehaviour
     float rolledOverTime;
 
     /// <summary>
-    /// Never read or written in the code shown.
+    /// Never read or written.
     /// </summary>
     int justLiketat=0;
 
@@ -315,7 +315,7 @@ public class NewPursuitFollowAI : MonoBehaviour
     /// Returns the first waypoint with the smallest Manhattan distance. It returns null if the list
     /// is empty.
     /// </summary>
-    public VehicleWaypoint getNearestPoint(Vector3 abct)
+    public VehicleWaypoint getNearestPoint(Vector3 position)
     {
         float minDis = 0;
         VehicleWaypoint point = null;
@@ -325,12 +325,12 @@ public class NewPursuitFollowAI : MonoBehaviour
             if (a == 0)
             {
                 point = AllWayPoints.allWPStatic[a];
-                minDis = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[a].transform.position.z);
+                minDis = Mathf.Abs(position.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[a].transform.position.z);
             }
-            else if (minDis > (Mathf.Abs(abct.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[a].transform.position.z)))
+            else if (minDis > (Mathf.Abs(position.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[a].transform.position.z)))
             {
                 point = AllWayPoints.allWPStatic[a];
-                minDis = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[a].transform.position.z);
+                minDis = Mathf.Abs(position.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[a].transform.position.z);
             }
         }
         return point;
@@ -340,7 +340,7 @@ public class NewPursuitFollowAI : MonoBehaviour
     /// Keeps the 10 closest waypoints in ascending order by insertion. 9999999 acts as an empty
     /// slot, and if there are fewer than 10 waypoints the trailing entries stay null.
     /// </summary>
-    public VehicleWaypoint[] getNearestPointList(Vector3 abct)
+    public VehicleWaypoint[] getNearestPointList(Vector3 position)
     {
         float[] disList = new float[10] { 9999999f, 9999999f, 9999999f, 9999999f, 9999999f,
                                             9999999f, 9999999f, 9999999f, 9999999f, 9999999f};
@@ -349,7 +349,7 @@ public class NewPursuitFollowAI : MonoBehaviour
 
         for (int a = 0; a < AllWayPoints.allWPStatic.Length; a++)
         {
-            float currentDist = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[a].transform.position.z);
+            float currentDist = Mathf.Abs(position.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[a].transform.position.z);
             if (disList[noOfNearestPoints - 1] > currentDist)
             {
                 int gotPosIndex = noOfNearestPoints - 1;
@@ -370,7 +370,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                 }
 
                 point[gotPosIndex] = AllWayPoints.allWPStatic[a];
-                disList[gotPosIndex] = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[a].transform.position.z);
+                disList[gotPosIndex] = Mathf.Abs(position.x - AllWayPoints.allWPStatic[a].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[a].transform.position.z);
 
             }
         }
@@ -479,8 +479,8 @@ public class NewPursuitFollowAI : MonoBehaviour
         GameTimer.instance.AddExtraTimePursuit();
         vp.healthSlider.value = vp.CurrentHealthRatio;
         // The reward grows with the count: the third reset with 40 seconds left pays 3 * 40 = 120.
-        int mMonney = noOfPursuitCarDestroyed * (Mathf.RoundToInt(GameTimer.instance.currentTime));
-        ScoreVelrinorManager.instance.AddCheckpointMoney(mMonney);
+        int reward = noOfPursuitCarDestroyed * (Mathf.RoundToInt(GameTimer.instance.currentTime));
+        ScoreVelrinorManager.instance.AddCheckpointMoney(reward);
     }
 
 }
