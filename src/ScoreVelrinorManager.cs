@@ -174,7 +174,7 @@ void IncrementChkpointEndless() {
         if (mDiff > 0) {
             HudScreen.instance.dropMadeLabel.text = string.Format("Next intel at {0} checkpoint", ((Game.maxEndlessLaps - chkPointCount) + 1));
         } else {
-            HudScreen.instance.dropMadeLabel.text = (string.Format("Intel Collected"));
+            HudScreen.instance.dropMadeLabel.text = "Intel Collected";
 
         }
     }
@@ -208,7 +208,7 @@ void IncrementChkpointPursuit() {
             HudScreen.instance.dropMadeLabel.text = string.Format("Next star at {0} fuel", ((Game.maxPursuitLaps - chkPointCount) + 1));
         } else
         {
-            HudScreen.instance.dropMadeLabel.text = (string.Format("Intel Collected"));
+            HudScreen.instance.dropMadeLabel.text = "Intel Collected";
 
         }
     }
@@ -243,7 +243,7 @@ void IncrementChkpointWorldThree() {
             HudScreen.instance.dropMadeLabel.text = string.Format("Next star at {0} fuel", (Game.maxLapsStage3 - chkPointCount) + 1 );
         } else
         {
-            HudScreen.instance.dropMadeLabel.text = (string.Format("Intel Collected"));
+            HudScreen.instance.dropMadeLabel.text = "Intel Collected";
 
         }
     }
